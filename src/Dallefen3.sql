@@ -6,7 +6,7 @@ CREATE TABLE PM_Anlagen (
     AnlagenNr VARCHAR(16),
     Standort VARCHAR(50),
     Typ VARCHAR(6),
-    ZweiTarif BIT NOT NULL DEFAULT 0,
+    ZweiTarif BIT DEFAULT 0,
     Impulswertigkeit SMALLINT,
     ZStand1 SINGLE,
     ZStand2 SINGLE,

@@ -340,7 +340,7 @@ namespace Dallefen
 
         private void c1NavBarPanel_Karten_GotFocus(object sender, EventArgs e)
         {
-            treeView2.SelectedNode = treeView1.Nodes[uSelectedTreeKarten];
+            treeView2.SelectedNode = treeView2.Nodes[uSelectedTreeKarten];
             treeView2.Select();
             treeView2.Focus();
         }

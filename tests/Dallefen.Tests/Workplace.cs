@@ -163,8 +163,12 @@ namespace Dallefen.Tests
                     form.DialogResult = buttons == MessageBoxButtons.YesNo ? (Answers.Count > 0 ? Answers.Dequeue() : DialogResult.Yes) : DialogResult.OK;
                     continue;
                 }
-                OnDialog(form);
-                form.Close();
+                Form dialog = form;
+                dialog.BeginInvoke((MethodInvoker)delegate
+                {
+                    OnDialog(dialog);
+                    dialog.Close();
+                });
             }
         }
 
@@ -199,9 +203,15 @@ namespace Dallefen.Tests
             return Field<Control>(target, control).Text;
         }
 
+        /// <summary>Types into a control and leaves it, which writes a bound value to its row.</summary>
         public static void Type(object target, string control, string text)
         {
-            Field<Control>(target, control).Text = text;
+            Control box = Field<Control>(target, control);
+            box.Text = text;
+            foreach (Binding binding in box.DataBindings)
+            {
+                binding.WriteValue();
+            }
         }
 
         public void Dispose()

@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using static Dallefen.Tests.Workplace;
+
+namespace Dallefen.Tests
+{
+    /// <summary>Settings, plants, user groups and info, run through Form_Dallefen's menus.</summary>
+    public class AdministrationTests
+    {
+        [Fact]
+        public void SettingsReachTheProgramTheDatabaseAndTheNextStart()
+        {
+            using (Workplace place = new Workplace())
+            {
+                Form_Dallefen form = place.Start();
+                place.OnDialog = dialog =>
+                {
+                    Type(dialog, "txtMWSt", "16");
+                    Field<CheckBox>(dialog, "checkBoxEingabeSchiffskennzeichen").Checked = true;
+                    Click(dialog, "btn_OK_Click");
+                };
+                Click(form, "einstellungenToolStripMenuItem_Click");
+                Assert.Equal(16f, Field<float>(form, "fMWSt"));
+                Assert.True(Field<bool>(form, "bIsSchiffsKennzeichen"));
+                Assert.Equal(16.0, Convert.ToDouble(place.Scalar("SELECT MWSt FROM PM_Einstellungen")));
+                Assert.Equal(1, Convert.ToInt32(place.Scalar("SELECT SK_Eingabe FROM PM_Einstellungen")));
+                form.Close();
+
+                Form_Dallefen next = place.Start();
+                Assert.Equal(place.Folder + "\\Dallefen3.mdb", next.strAccessDatenbank);
+                Assert.Equal(16f, Field<float>(next, "fMWSt"));
+                Assert.Empty(place.Messages);
+            }
+        }
+
+        private static void NewPlant(Form_Dallefen form, string number)
+        {
+            Click(form, "neuToolStripMenuItem_Click");
+            // .NET's BindingSource.AddNew moves to the new row and shows its empty Yes/No field
+            // unchecked; Mono's stays on the current row and cannot show a null check box.
+            BindingSource plants = Field<BindingSource>(form, "bindingSource_Anlagen");
+            ((System.Data.DataRowView)plants[plants.Count - 1])["ZweiTarif"] = false;
+            plants.MoveLast();
+            Type(form, "txtAnlagenNr", number);
+            Type(form, "txtStandort", "Steg " + number);
+            Type(form, "txtImpulse", "500");
+            Type(form, "txtTarif1", "0,25");
+            Click(form, "speichernToolStripMenuItem_Click");
+        }
+
+        [Fact]
+        public void PlantsAreCreatedBrowsedAndDeletedAndADuplicateNumberIsRefused()
+        {
+            using (Workplace place = new Workplace())
+            {
+                Form_Dallefen form = place.Start();
+                NewPlant(form, "A-1");
+                NewPlant(form, "A-2");
+                Assert.Equal(2L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen"));
+                Assert.Equal(0.25, Convert.ToDouble(place.Scalar("SELECT Tarif1 FROM PM_Anlagen WHERE AnlagenNr = 'A-2'")), 5);
+
+                BindingSource plants = Field<BindingSource>(form, "bindingSource_Anlagen");
+                plants.MoveFirst();
+                Assert.Equal("A-1", Text(form, "txtAnlagenNr"));
+                plants.MoveNext();
+                Assert.Equal("A-2", Text(form, "txtAnlagenNr"));
+                Assert.Equal("Steg A-2", Text(form, "txtStandort"));
+
+                // The Karten panel lists the plants; a number from that list is not saved again.
+                C1.Win.C1Command.C1NavBar navBar = Field<C1.Win.C1Command.C1NavBar>(form, "c1NavBar1");
+                navBar.SelectedPanel = Field<C1.Win.C1Command.C1NavBarPanel>(form, "c1NavBarPanel_Karten");
+                navBar.SelectedPanel = Field<C1.Win.C1Command.C1NavBarPanel>(form, "c1NavBarPanel_Anlage");
+                NewPlant(form, "A-1");
+                Assert.True(place.Said("Die AnlagenNr ist schon vorhanden."));
+                Assert.Equal(2L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen"));
+
+                plants.MoveFirst();
+                Click(form, "löschenToolStripMenuItem_Click");
+                Assert.Equal("A-2", place.Scalar("SELECT AnlagenNr FROM PM_Anlagen"));
+            }
+        }
+
+        [Fact]
+        public void WithoutTheRightsPlantsStayAsTheyAre()
+        {
+            using (Workplace place = new Workplace())
+            {
+                place.Sql("INSERT INTO PM_Anlagen (AnlagenNr, Typ, Impulswertigkeit) VALUES ('A-1', 'Strom', 500)");
+                Form_Dallefen form = place.Start();
+                Set(form, "UserRights", 0xFFu & ~0x06u);
+                Click(form, "neuToolStripMenuItem_Click");
+                Click(form, "löschenToolStripMenuItem_Click");
+                Assert.Equal(2, place.Messages.Count(m => m.Contains("Sie verfügen nicht über die notwendigen Rechte")));
+                Assert.Equal(1L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen"));
+            }
+        }
+
+        [Fact]
+        public void UserGroupsAreSavedAsTheirRightsUpdatedAndDeleted()
+        {
+            using (Workplace place = new Workplace())
+            {
+                Form_Dallefen form = place.Start();
+                CheckBox[] boxes = null;
+                place.OnDialog = dialog =>
+                {
+                    Click(dialog, "btn_OK_Click");
+                    Type(dialog, "comboGruppe", "Kasse");
+                    boxes = Enumerable.Range(1, 9).Select(i => Field<CheckBox>(dialog, "checkRights" + i)).ToArray();
+                    boxes[0].Checked = boxes[2].Checked = boxes[8].Checked = true;
+                    Click(dialog, "btn_OK_Click");
+                };
+                Click(form, "benutzergruppenVerwaltenToolStripMenuItem_Click");
+                Assert.True(place.Said("Der Gruppenname darf nicht leer sein!"));
+                Assert.Equal(261L, place.Scalar("SELECT USER_RIGHTS FROM PM_Rolle WHERE RoleName = 'Kasse'"));
+
+                place.OnDialog = dialog =>
+                {
+                    ComboBox group = Field<ComboBox>(dialog, "comboGruppe");
+                    group.SelectedIndex = group.Items.IndexOf("Kasse");
+                    boxes = Enumerable.Range(1, 9).Select(i => Field<CheckBox>(dialog, "checkRights" + i)).ToArray();
+                    Assert.Equal(new[] { true, false, true, false, false, false, false, false, true }, boxes.Select(b => b.Checked));
+                    boxes[1].Checked = true;
+                    Click(dialog, "btn_OK_Click");
+                };
+                Click(form, "benutzergruppenVerwaltenToolStripMenuItem_Click");
+                Assert.Equal(263L, place.Scalar("SELECT USER_RIGHTS FROM PM_Rolle WHERE RoleName = 'Kasse'"));
+                Assert.Equal(1L, place.Scalar("SELECT COUNT(*) FROM PM_Rolle"));
+
+                place.OnDialog = dialog =>
+                {
+                    Type(dialog, "comboGruppe", "Kasse");
+                    Click(dialog, "btn_Delete_Click");
+                };
+                Click(form, "benutzergruppenVerwaltenToolStripMenuItem_Click");
+                Assert.Equal(0L, place.Scalar("SELECT COUNT(*) FROM PM_Rolle"));
+            }
+        }
+
+        [Fact]
+        public void InfoShowsCompanyAndRegistrationNumber()
+        {
+            using (Workplace place = new Workplace())
+            {
+                Form_Dallefen form = place.Start();
+                form.strCompanyName = "Hafen GmbH";
+                form.strRegistrierungsNr = "0-1234567-089";
+                string shown = null;
+                place.OnDialog = dialog => shown = string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                Click(form, "infoToolStripMenuItem_Click");
+                Assert.Contains("Hafen GmbH", shown);
+                Assert.Contains("0-1234567-089", shown);
+            }
+        }
+    }
+}
