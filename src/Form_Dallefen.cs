@@ -2063,6 +2063,7 @@ namespace Dallefen
                     if (DialogResult.Cancel == InputDialog.ShowDialog())
                     {
                         this.Close();
+                        return false;
                     }
                     strBenutzerName = InputDialog.txt_User.Text;
                     passwd = InputDialog.txt_Kennwort.Text;
