@@ -101,7 +101,7 @@ namespace Dallefen.Tests
         /// Builds the main window as a start does after the registration check (its Load handler,
         /// which holds the check, is left out): option.dat is read; on the first start the settings
         /// open on Dallefen3.mdb in this folder and are confirmed, on a later start the database
-        /// opens and the plant fields are bound as Load binds them.
+        /// opens and the plant fields are bound as Load binds them; then the reader is looked for.
         /// </summary>
         public Form_Dallefen Start(string programmUsage = null)
         {
@@ -142,6 +142,15 @@ namespace Dallefen.Tests
                 }
                 Field<Control>(form, "checkBox_ZweiTarif").DataBindings.Add(new Binding("Checked", plants, "ZweiTarif", true));
             }
+            if (Field<MifareCardInterface.MifareCardRW>(form, "MifareCardRW").InitCardReader())
+            {
+                Type(form, "txtKartenleserInfo", Field<MifareCardInterface.MifareCardRW>(form, "MifareCardRW").strKartenleser);
+            }
+            else if (Field<Form_Omnikey>(form, "formOmnikey").Is_5x22_Present() > 0)
+            {
+                Type(form, "txtKartenleserInfo", "Omnikey 5422");
+                Set(form, "CardReaderTyp54", true);
+            }
             OnDialog = delegate { };
             return form;
         }
@@ -150,7 +159,7 @@ namespace Dallefen.Tests
         {
             foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
             {
-                if (!form.Visible || handled.Contains(form) || opened.Contains(form))
+                if (!form.Visible || handled.Contains(form) || opened.Contains(form) || form is Form_Omnikey)
                 {
                     continue;
                 }
