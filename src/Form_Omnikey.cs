@@ -23,7 +23,6 @@ namespace Dallefen
         public String CardMemory = "";
         public byte DoNotChangeKeys;
 
-        private readonly byte PossiblePara;
         private readonly UInt16 Command;
         private String ReaderName = "";
 
@@ -75,7 +74,6 @@ namespace Dallefen
 
         public Form_Omnikey(byte PossiblePara, UInt16 command) : this()
         {
-            this.PossiblePara = PossiblePara;
             Command = command;
         }
 
