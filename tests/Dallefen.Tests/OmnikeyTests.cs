@@ -64,7 +64,7 @@ namespace Dallefen.Tests
         }
 
         [Fact]
-        public void ACustomerCardWrittenThroughTheOmnikeyReadsTheSameThroughTheOtherReader()
+        public void ACustomerCardReadsTheSameThroughEitherReader()
         {
             CardTests.TopUp(form, "25,00", newCard: true);
             Assert.True(place.Said("Die Karte wurde erfolgreich beschrieben."));
@@ -78,6 +78,12 @@ namespace Dallefen.Tests
             Click(form, "btn_Read_Click");
             Assert.Equal("25,00", Text(form, "txtGuthaben"));
             Assert.Equal("5,00", Text(form, "txtReserve"));
+
+            CardTests.TopUp(form, "10,00");
+            Environment.SetEnvironmentVariable("MIFARE_CARD_FILE", null);
+            Set(form, "CardReaderTyp54", true);
+            Click(form, "btn_Read_Click");
+            Assert.Equal("35,00", Text(form, "txtGuthaben"));
         }
 
         [Fact]

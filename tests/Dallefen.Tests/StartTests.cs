@@ -42,6 +42,20 @@ namespace Dallefen.Tests
         }
 
         [Fact]
+        public void TheStartReadsCompanyAndNumberFromTheIniFile()
+        {
+            using (Workplace place = new Workplace())
+            {
+                string ini = Path.Combine(place.Folder, "Dallefen3.ini");
+                File.WriteAllText(ini, "[Andere]\nFirma=Falsch\n[einstellungen]\nFIRMA=Hafen GmbH\nSeriennummer=0-1234567-089\n");
+                Form_Dallefen.IniFile INI = new Form_Dallefen.IniFile(place.Folder.Replace('/', '\\') + "\\Dallefen3.ini");
+                Assert.Equal("Hafen GmbH", INI.IniReadValue("Einstellungen", "Firma"));
+                Assert.Equal("0-1234567-089", INI.IniReadValue("Einstellungen", "Seriennummer"));
+                Assert.Equal("", INI.IniReadValue("Einstellungen", "Fehlt"));
+            }
+        }
+
+        [Fact]
         public void FirstStartOpensTheSettingsOnTheDatabaseBesideTheProgramAndLaterStartsOpenIt()
         {
             using (Workplace place = new Workplace())
