@@ -330,8 +330,8 @@ namespace Dallefen
             IsCardInSlot();
             if (CardStatus != 0x01)
             {
-                label_Status.Text = "Keine Karte im Omnikey-Kartenleser!";
-                MessageBox.Show("Keine Karte im Bereich!", "Omnikey", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                label_Status.Text = ReaderName.Length == 0 ? "Kein Omnikey 5x22 Kartenleser gefunden!" : "Keine Karte im Bereich!";
+                MessageBox.Show(label_Status.Text, "Omnikey", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             else if (Command == READ_MIFRARE_CARD)
             {

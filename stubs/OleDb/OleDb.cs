@@ -439,6 +439,23 @@ namespace System.Data.OleDb
 
     public sealed class OleDbDataAdapter : DbDataAdapter
     {
+        /// <summary>A Jet Yes/No field is never Null: a new row's Yes/No value is No.</summary>
+        public override int Fill(DataSet dataSet)
+        {
+            int rows = base.Fill(dataSet);
+            foreach (DataTable table in dataSet.Tables)
+            {
+                foreach (DataColumn column in table.Columns)
+                {
+                    if (column.DataType == typeof(bool))
+                    {
+                        column.DefaultValue = false;
+                    }
+                }
+            }
+            return rows;
+        }
+
         public new OleDbCommand SelectCommand
         {
             get { return (OleDbCommand)base.SelectCommand; }

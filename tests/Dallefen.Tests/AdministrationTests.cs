@@ -39,11 +39,8 @@ namespace Dallefen.Tests
         private static void NewPlant(Form_Dallefen form, string number)
         {
             Click(form, "neuToolStripMenuItem_Click");
-            // .NET's BindingSource.AddNew moves to the new row and shows its empty Yes/No field
-            // unchecked; Mono's stays on the current row and cannot show a null check box.
-            BindingSource plants = Field<BindingSource>(form, "bindingSource_Anlagen");
-            ((System.Data.DataRowView)plants[plants.Count - 1])["ZweiTarif"] = false;
-            plants.MoveLast();
+            // .NET's BindingSource.AddNew moves to the new row, Mono's stays: the user moves there.
+            Field<BindingSource>(form, "bindingSource_Anlagen").MoveLast();
             Type(form, "txtAnlagenNr", number);
             Type(form, "txtStandort", "Steg " + number);
             Type(form, "txtImpulse", "500");
@@ -61,6 +58,7 @@ namespace Dallefen.Tests
                 NewPlant(form, "A-2");
                 Assert.Equal(2L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen"));
                 Assert.Equal(0.25, Convert.ToDouble(place.Scalar("SELECT Tarif1 FROM PM_Anlagen WHERE AnlagenNr = 'A-2'")), 5);
+                Assert.Equal("Steg A-1", place.Scalar("SELECT Standort FROM PM_Anlagen WHERE AnlagenNr = 'A-1'"));
 
                 BindingSource plants = Field<BindingSource>(form, "bindingSource_Anlagen");
                 plants.MoveFirst();
