@@ -112,7 +112,6 @@ namespace Dallefen.Tests
             form.strCultureInfo = "de-DE";
             Set(form, "BetreiberNr", 1234567u);
             object[] options = new object[13];
-            options[0] = options[1] = "";
             typeof(Form_Dallefen).GetMethod("DeserializeConnect").Invoke(form, options);
             string[] names = { "strDokFolder", "strReserve", "strDBType", "strAccessServer", "strAccessDatenbank", "strSqlServer", "strSqlDatenbank", "strSqlConnectionTyp", "strBenutzerName", "strSystemDB", "strUseSysDB", "strComPort", "strFir_File" };
             for (int i = 0; i < names.Length; i++)
@@ -125,7 +124,7 @@ namespace Dallefen.Tests
                 form.strAccessServer = "-";
                 form.strAccessDatenbank = Folder + "\\Dallefen3.mdb";
                 form.strDBType = "Access";
-                OnDialog = dialog => Click(dialog, "btn_OK_Click");
+                OnDialog = dialog => { if (dialog is Form_Einstellungen) Click(dialog, "btn_OK_Click"); };
                 Assert.True(form.OpenDialogEinstellungen(true));
             }
             else
