@@ -226,7 +226,6 @@ namespace Dallefen
                 }
                 for (int Block = StartBlock; Block <= EndBlock; Block++)
                 {
-                    byte[] data = null;
                     if (Block == StartBlock || Block % 4 == 0)
                     {
                         if (!Authenticate((byte)Block))
@@ -235,17 +234,14 @@ namespace Dallefen
                             return 1;
                         }
                     }
-                    data = ReadBlock((byte)Block);
+                    byte[] data = ReadBlock((byte)Block);
                     if (data == null)
                     {
                         Disconnect();
                         return 1;
                     }
                     memory.Append(BitConverter.ToString(data).Replace("-", ""));
-                    if (progressBar1.Maximum > 0)
-                    {
-                        progressBar1.Increment(1);
-                    }
+                    progressBar1.Increment(1);
                 }
                 Disconnect();
             }
