@@ -752,6 +752,7 @@ namespace Dallefen
                 MessageBox.Show("Sie verfügen nicht über die notwendigen Rechte für diese Aktion!\n\rBitte wenden Sie sich an den System-Administrator.", "Benutzer Rechte", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
+            bindingSource_Anlagen.MoveLast();
             toolStripSave.Enabled = true;
             speichernToolStripMenuItem.Enabled = true;
             toolStripNew.Enabled = false;
@@ -780,6 +781,7 @@ namespace Dallefen
                 return;
             }
             bindingSource_Anlagen.AddNew();
+            bindingSource_Anlagen.MoveLast();
             toolStripSave.Enabled = true;
             speichernToolStripMenuItem.Enabled = true;
             toolStripNew.Enabled = false;
@@ -2243,6 +2245,16 @@ namespace Dallefen
                 }
             }
             this.Validate();
+            foreach (Binding binding in BindingContext[bindingSource_Anlagen].Bindings)
+            {
+                try
+                {
+                    binding.WriteValue();
+                }
+                catch (ArgumentException)
+                {
+                }
+            }
             bindingSource_Anlagen.EndEdit();
             try
             {

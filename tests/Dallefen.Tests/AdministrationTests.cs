@@ -38,14 +38,11 @@ namespace Dallefen.Tests
 
         private static void NewPlant(Form_Dallefen form, string number)
         {
-            Click(form, "neuToolStripMenuItem_Click");
-            // .NET's BindingSource.AddNew moves to the new row, Mono's stays: the user moves there.
-            Field<BindingSource>(form, "bindingSource_Anlagen").MoveLast();
+            Field<ToolStripMenuItem>(form, "neuToolStripMenuItem").PerformClick();
             Type(form, "txtAnlagenNr", number);
             Type(form, "txtStandort", "Steg " + number);
-            Type(form, "txtImpulse", "500");
             Type(form, "txtTarif1", "0,25");
-            Click(form, "speichernToolStripMenuItem_Click");
+            Field<ToolStripMenuItem>(form, "speichernToolStripMenuItem").PerformClick();
         }
 
         [Fact]
@@ -59,6 +56,7 @@ namespace Dallefen.Tests
                 Assert.Equal(2L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen"));
                 Assert.Equal(0.25, Convert.ToDouble(place.Scalar("SELECT Tarif1 FROM PM_Anlagen WHERE AnlagenNr = 'A-2'")), 5);
                 Assert.Equal("Steg A-1", place.Scalar("SELECT Standort FROM PM_Anlagen WHERE AnlagenNr = 'A-1'"));
+                Assert.Equal(2L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen WHERE Typ = 'Strom' AND Impulswertigkeit = 500"));
 
                 BindingSource plants = Field<BindingSource>(form, "bindingSource_Anlagen");
                 plants.MoveFirst();
@@ -78,6 +76,29 @@ namespace Dallefen.Tests
                 plants.MoveFirst();
                 Click(form, "löschenToolStripMenuItem_Click");
                 Assert.Equal("A-2", place.Scalar("SELECT AnlagenNr FROM PM_Anlagen"));
+            }
+        }
+
+        [Fact]
+        public void TheToolbarAddsAPlantWithoutTouchingTheOneShownAndSavesAnEditInTheFocusedField()
+        {
+            using (Workplace place = new Workplace())
+            {
+                place.Sql("INSERT INTO PM_Anlagen (AnlagenNr, Standort, Typ, Impulswertigkeit, ZStand1, Tarif1) VALUES ('A-1', 'Steg 1', 'Strom', 500, 1234, 0.25)");
+                Form_Dallefen form = place.Start();
+                Field<ToolStripButton>(form, "toolStripNew").PerformClick();
+                Type(form, "txtAnlagenNr", "B-2");
+                Type(form, "txtStandort", "Steg 2");
+                Type(form, "txtZStand1", "77");
+                Type(form, "txtTarif1", "0,30");
+                Field<ToolStripButton>(form, "toolStripSave").PerformClick();
+                Assert.Equal(1L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen WHERE AnlagenNr = 'B-2' AND Standort = 'Steg 2' AND Typ = 'Strom' AND Impulswertigkeit = 500 AND ZStand1 = 77 AND ABS(Tarif1 - 0.3) < 0.0001"));
+                Assert.Equal(1L, place.Scalar("SELECT COUNT(*) FROM PM_Anlagen WHERE AnlagenNr = 'A-1' AND Standort = 'Steg 1' AND Typ = 'Strom' AND Impulswertigkeit = 500 AND ZStand1 = 1234 AND ABS(Tarif1 - 0.25) < 0.0001"));
+
+                Field<BindingSource>(form, "bindingSource_Anlagen").MoveFirst();
+                Type(form, "txtStandort", "Steg 9");
+                Field<ToolStripButton>(form, "toolStripSave").PerformClick();
+                Assert.Equal("Steg 9", place.Scalar("SELECT Standort FROM PM_Anlagen WHERE AnlagenNr = 'A-1'"));
             }
         }
 

@@ -211,15 +211,12 @@ namespace Dallefen.Tests
             return Field<Control>(target, control).Text;
         }
 
-        /// <summary>Types into a control and leaves it, which writes a bound value to its row.</summary>
+        /// <summary>Types into a control as a user does: the focus moves to it, then its text is set.</summary>
         public static void Type(object target, string control, string text)
         {
             Control box = Field<Control>(target, control);
+            box.Focus();
             box.Text = text;
-            foreach (Binding binding in box.DataBindings)
-            {
-                binding.WriteValue();
-            }
         }
 
         public void Dispose()
