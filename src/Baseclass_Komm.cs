@@ -418,7 +418,7 @@ public class Baseclass_Komm {
 			RBPointer = 0 ;
 			do {
 				try {
-					RBPointer += serialport.Read( RBuffer, RBPointer , 9) ;
+					RBPointer += serialport.Read( RBuffer, RBPointer , 9 - RBPointer) ;
 				} catch {
 					MessageBox.Show("Timeout von serieller Schnittstelle.", "Firmware-Update", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return -2 ;
@@ -469,7 +469,6 @@ public class Baseclass_Komm {
 						}
 					} while (RBPointer != 2) ;
 					if (BitConverter.ToUInt16( RBuffer, 0) == Checksum ) {
-						Counter = 0 ;
 						TmpBuffer1[0] = 0xF0 ;
 						try {
 							serialport.Write( TmpBuffer1,0, 1 ) ;			//ACK = OK
@@ -541,6 +540,7 @@ public class Baseclass_Komm {
 					} else {
 						textBox.Items.Add("Abbruch Firmware Update");
 						textBox.Update() ;
+						return -4 ;
 					}
 				}
 			} while ((long)LastChecksum < filesize + Temp - 1);

@@ -153,9 +153,10 @@ namespace Dallefen
             }
             else
             {
+                BinaryReader br = null;
                 try
                 {
-                    BinaryReader br = new BinaryReader(File.Open(strDiagnoseFile, FileMode.Open));
+                    br = new BinaryReader(File.Open(strDiagnoseFile, FileMode.Open));
 
                     while (br.PeekChar() >= 0)
                     {
@@ -168,6 +169,8 @@ namespace Dallefen
 
                 catch (System.Exception e)
                 {
+                    if (br != null)
+                        br.Close();
 
                     // If the file cannot be read, the method returns before any row is added, so
                     // the table keeps only whatever it held on entry.
@@ -425,10 +428,13 @@ namespace Dallefen
 
 
             // Converts the stored maximum into its final unit. For example, 123.4 * 40 / 1000 * 10
-            // / 10 gives 4.936 when Impulsfaktor is 1000 and Wandler is 10. The arithmetic is
-            // float, so an Impulsfaktor of 0 produces Infinity or NaN instead of an exception. In
-            // this calculation the division by 10 is applied for every system.
-            Impulsvergangenezeit = Impulsvergangenezeit * 40F / Impulsfaktor * Wandler / 10F;
+            // / 10 gives 4.936 for pms410 when Impulsfaktor is 1000 and Wandler is 10. The
+            // arithmetic is float, so an Impulsfaktor of 0 produces Infinity or NaN instead of an
+            // exception. As for the backup Maximum, the division by 10 is applied only for pms410.
+            if (system == "pms410")
+                Impulsvergangenezeit = Impulsvergangenezeit * 40F / Impulsfaktor * Wandler / 10F;
+            else
+                Impulsvergangenezeit = Impulsvergangenezeit * 40F / Impulsfaktor * Wandler;
 
             // This overwrites the placeholder Maximum row with the converted value followed by its
             // timestamp.

@@ -436,6 +436,7 @@ namespace Dallefen
                     OleDbDataReader reader = KundenCommand.ExecuteReader();
                     reader.Read();
                     Print.BelegNr = System.Convert.ToUInt16(reader[0].ToString());
+                    reader.Close();
                     Print.Guthaben = System.Convert.ToSingle(txtGesamt.Text);
                     Print.MWSt = fMWSt;
                     Print.SchiffsKennzeichen = txtSchiffskennzeichen.Text;
@@ -715,9 +716,10 @@ namespace Dallefen
                 }
                 dataSet.AcceptChanges();
             }
-            catch
+            catch (Exception ex)
             {
-
+                dataSet.RejectChanges();
+                MessageBox.Show("Die Anlage konnte nicht gelöscht werden!\r\n" + ex.Message, "Anlage Daten", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -1278,6 +1280,7 @@ namespace Dallefen
                     strStornoData[2] = reader[0].ToString();
                     stornierenToolStripMenuItem.Enabled = true;
                     Print.BelegNr = System.Convert.ToUInt16(reader[0].ToString());
+                    reader.Close();
                     Print.Guthaben = System.Convert.ToSingle(txtGuthabenNeu.Text);
                     Print.MWSt = fMWSt;
                     Print.SchiffsKennzeichen = txtSchiffskennzeichen.Text;
@@ -2133,7 +2136,7 @@ namespace Dallefen
                     {
                         try
                         {
-                            OleDbCommand commandAnlage = new OleDbCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName LIKE @RoleName", con);
+                            OleDbCommand commandAnlage = new OleDbCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName = @RoleName", con);
                             commandAnlage.Parameters.AddWithValue("@RoleName", strRoleName);
                             OleDbDataReader readerAnlage = commandAnlage.ExecuteReader();
                             readerAnlage.Read();
@@ -2162,7 +2165,7 @@ namespace Dallefen
                         try
                         {
                             SqlCommand commandAnlageSQL =
-                                new SqlCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName LIKE @RoleName", sqlcon);
+                                new SqlCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName = @RoleName", sqlcon);
                             commandAnlageSQL.Parameters.AddWithValue("@RoleName", strRoleName);
                             SqlDataReader readerAnlageSQL = commandAnlageSQL.ExecuteReader();
                             readerAnlageSQL.Read();
@@ -2192,6 +2195,7 @@ namespace Dallefen
                 else
                 {
                     MessageBox.Show("Anmeldung für Benutzer '" + strBenutzerName + "' ist fehlgeschlagen!", "LogIn", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    dboption = false;
                 }
             }
             UserRights = 0x000000FF;
@@ -2268,13 +2272,13 @@ namespace Dallefen
                 }
                 dataSet.AcceptChanges();
             }
-            catch
+            catch (Exception ex)
             {
-                
+                MessageBox.Show("Die Anlage konnte nicht gespeichert werden!\r\n" + ex.Message, "Anlage Daten", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             int position = bindingNavigator_Anlagen.BindingSource.Position;
             SetTableCommands("PM_Anlagen");
-            while (bindingNavigator_Anlagen.BindingSource.Position < position)
+            while (bindingNavigator_Anlagen.BindingSource.Position < Math.Min(position, bindingNavigator_Anlagen.BindingSource.Count - 1))
             {
                 bindingNavigator_Anlagen.BindingSource.MoveNext();
             }

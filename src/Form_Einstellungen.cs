@@ -111,7 +111,7 @@ namespace Dallefen
 			// radio_Access
 			// 
 			this.radio_Access.AutoSize = true;
-			this.radio_Access.Location = new System.Drawing.Point(33, 39);
+			this.radio_Access.Location = new System.Drawing.Point(21, 27);
 			this.radio_Access.Margin = new System.Windows.Forms.Padding(1);
 			this.radio_Access.Name = "radio_Access";
 			this.radio_Access.Size = new System.Drawing.Size(60, 17);
@@ -259,6 +259,7 @@ namespace Dallefen
 			// groupBox2
 			// 
 			this.groupBox2.Controls.Add(this.radio_SQL);
+			this.groupBox2.Controls.Add(this.radio_Access);
 			this.groupBox2.Location = new System.Drawing.Point(12, 12);
 			this.groupBox2.Name = "groupBox2";
 			this.groupBox2.Size = new System.Drawing.Size(536, 270);
@@ -328,14 +329,13 @@ namespace Dallefen
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.txt_Server);
 			this.Controls.Add(this.label1);
-			this.Controls.Add(this.radio_Access);
 			this.Controls.Add(this.groupBox2);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Name = "Form_Einstellungen";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Einstellungen";
 			this.Load += new System.EventHandler(this.Form_Einstellungen_Load);
-			this.TextChanged += new System.EventHandler(this.txt_SysDB_TextChanged);
+			this.txt_SysDB.TextChanged += new System.EventHandler(this.txt_SysDB_TextChanged);
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox1.PerformLayout();
 			this.groupBox2.ResumeLayout(false);
@@ -468,7 +468,16 @@ namespace Dallefen
                 csb.IntegratedSecurity = true;
                 using (SqlConnection con = new SqlConnection(csb.ConnectionString))
 				{
-					con.Open();
+					try
+					{
+						con.Open();
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show("Die Datenbanken des Servers konnten nicht gelesen werden!\r\n" + ex.Message, "Einstellungen", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						fSQLServer.Dispose();
+						return;
+					}
 					// The "Databases" schema collection returns one row per database, with the
 					// name in the "database_name" column.
 					DataTable databaseList = con.GetSchema("Databases");
@@ -483,6 +492,7 @@ namespace Dallefen
 				// The combo text is taken however the dialog was closed. An empty text clears the
 				// database field.
 				txt_Datenbank.Text = fSQLServer.comboBox_DBName.Text;
+				fSQLServer.Dispose();
 			}	      
 		}
 		private void bntFileDialog2_Click(object sender, System.EventArgs e)

@@ -34,7 +34,7 @@ namespace Dallefen
 
         private void comboGruppe_SelectedIndexChanged(object sender, EventArgs e)
         {
-            OleDbCommand cmd = new OleDbCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName LIKE ?", con);
+            OleDbCommand cmd = new OleDbCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName = ?", con);
             cmd.Parameters.AddWithValue("@RoleName", comboGruppe.Text);
             OleDbDataReader reader = cmd.ExecuteReader();
             // If no row matches, the boxes keep whatever state they had.
@@ -145,7 +145,7 @@ namespace Dallefen
             }
 
             // Whether a row exists decides between updating it and inserting a new one.
-            OleDbCommand cmd = new OleDbCommand("Select RoleID FROM PM_Rolle WHERE RoleName LIKE ?", con);
+            OleDbCommand cmd = new OleDbCommand("Select RoleID FROM PM_Rolle WHERE RoleName = ?", con);
             cmd.Parameters.AddWithValue("@RoleName", comboGruppe.Text);
             OleDbDataReader reader = cmd.ExecuteReader();
             String sSQL;
@@ -157,7 +157,7 @@ namespace Dallefen
                 // The rights are written into the SQL as decimal text, and only the name is passed
                 // as a parameter. OleDb binds "?" by position, so the parameter name has no
                 // effect.
-                sSQL = string.Format("Update PM_Rolle Set USER_RIGHTS = '{0:D}' WHERE RoleName LIKE ?;", li_rights);
+                sSQL = string.Format("Update PM_Rolle Set USER_RIGHTS = '{0:D}' WHERE RoleName = ?;", li_rights);
                 cmd.CommandText = sSQL;
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@RoleName", comboGruppe.Text);
@@ -182,7 +182,7 @@ namespace Dallefen
                 MessageBox.Show("Der Gruppenname darf nicht leer sein!", "BenutzerGruppe", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            OleDbCommand cmd = new OleDbCommand("Delete * From PM_Rolle WHERE RoleName LIKE ?", con);
+            OleDbCommand cmd = new OleDbCommand("Delete * From PM_Rolle WHERE RoleName = ?", con);
             cmd.Parameters.AddWithValue("@RoleName", comboGruppe.Text);
             cmd.ExecuteNonQuery();
             // A typed name that is not in the list leaves the list unchanged.

@@ -107,7 +107,10 @@ namespace Dallefen
                         Typ = reader[1].ToString();
                     }
                     else
+                    {
+                        reader.Close();
                         return false;
+                    }
 
                     reader.Close();
                 }
@@ -230,6 +233,7 @@ namespace Dallefen
                     if (command == READ_MIFRARE_CARD)
                         ReadData = myForm.CardMemory;
 
+                    myForm.Dispose();
                     return (myForm.CardCommunicationResult);
                 }
             }
@@ -457,7 +461,7 @@ namespace Dallefen
             else                // Reader CM5321, CM5121, ...
             {
                 // One PerformStep per block, so the bar fills as the blocks 0 to 21 are read.
-                progressBarKarten.Maximum = MAXBLOCKS;
+                progressBarKarten.Maximum = MAXBLOCKS + 1;
                 if (MifareCardRW.MifareConnectToCard() == false)
                 {
                     progressBarKarten.Value = 0;
@@ -790,7 +794,7 @@ namespace Dallefen
 
             else  // Reader CM5321, CM5121, ...
             {
-                progressBarKarten.Maximum = MAXBLOCKS;
+                progressBarKarten.Maximum = MAXBLOCKS + 1;
                 if (MifareCardRW.MifareConnectToCard() == false)
                 {
                     CardIn = false;
@@ -1063,6 +1067,7 @@ namespace Dallefen
                     StrArray[anzblock] += string.Format("Datum Ausbuchung:\t{0:D}\r\n", Datum);
                     StrArray[anzblock] += "Status Buchung:\t\t";
 
+                    ausgebucht = false;
                     switch (bBlocksData[13])
                     {
                         case 0x11:
@@ -1262,6 +1267,7 @@ namespace Dallefen
 
                     StrArray[anzblock] += "Status Buchung:\t\t";
 
+                    ausgebucht = false;
                     switch (bBlocksData[13])
                     {
                         case 0x11:

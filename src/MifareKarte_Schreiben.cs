@@ -129,6 +129,7 @@ namespace Dallefen
             // that moment.
             if (command == CHANGEKEYS) OmnikeyForm.ChangeKeys();
 
+            OmnikeyForm.Dispose();
             return OmnikeyForm.CardCommunicationResult;
         }
 
@@ -149,13 +150,14 @@ namespace Dallefen
             Single Einlagen = 0;
 
             //DB Prüfen
+            OleDbDataReader oleAnlage = null;
             try
             {
                 // Like with a parameter: a value without wildcards matches the site number
                 // exactly. Only the first matching row is read.
                 OleDbCommand csAnlagenId = new OleDbCommand("Select ID,Impulswertigkeit,ZStand1,ZStand2,Tarif1,Tarif2 from PM_Anlagen Where AnlagenNr Like ?", con);
                 csAnlagenId.Parameters.AddWithValue("@AnlagenNr", AnlagenNr);
-                OleDbDataReader oleAnlage = csAnlagenId.ExecuteReader();
+                oleAnlage = csAnlagenId.ExecuteReader();
                 oleAnlage.Read();
                 // Impulswertigkeit and ZStand1 must fit in 0..65535, or Convert.ToUInt16 throws
                 // and control passes to the catch below.
@@ -168,6 +170,8 @@ namespace Dallefen
             }
             catch
             {
+                if (oleAnlage != null)
+                    oleAnlage.Close();
                 if (ServiceInit || ServiceTarif)
                 {
                     MessageBox.Show("Tabelle PM_Anlagen konnte nicht gefunden werden.", "Datenbank", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -178,7 +182,7 @@ namespace Dallefen
             if (CardReaderTyp54)
             {
                 //Omnikey Card-Reader
-                CardCommunication5422(0, 10);
+                if (CardCommunication5422(0, 10) > 0) return false;
 
                 byte[] szBlockRWData = new byte[16];
                 Encoding Asciiencoding = Encoding.ASCII;
@@ -578,7 +582,7 @@ namespace Dallefen
 
                 // 10 is CHANGEKEYS. It is sent after block 0 has been read, so the ID is captured
                 // before the key change.
-                CardCommunication5422(0, 10);
+                if (CardCommunication5422(0, 10) > 0) return false;
 
                 Encoding Asciiencoding = Encoding.ASCII;
                 Encoding uniEncoding = Encoding.Unicode;
@@ -630,9 +634,7 @@ namespace Dallefen
                 RNGCryptoServiceProvider rndKey = new RNGCryptoServiceProvider();
                 rndKey.GetBytes(szBlockRWData);
 
-                // The result of this write is not checked, so the sequence goes on to block 6
-                // either way.
-                DataWrite(5, ref szBlockRWData);
+                if (DataWrite(5, ref szBlockRWData) > 0) return false;
 
                 szBlockRWData[0] = 0x00;
                 szBlockRWData[1] = 0x00;
@@ -1179,7 +1181,7 @@ namespace Dallefen
                     WriteData += "00000000000000000000000000000000";
                 }
 
-                CardCommunication5422(0, WRITE_MIFRARE_CARD);
+                if (CardCommunication5422(0, WRITE_MIFRARE_CARD) > 0) return false;
 
                 return true;
             }

@@ -6,9 +6,11 @@ Form_SeriellKom opens. It reads request frames (STX, length, command, payload, X
 length to payload, ETX), answers each with a 5-byte ACK frame, or NAK when the check fails, and
 prints what it decoded. The info command gets the 19-byte reply with this device's type, firmware
 and kernel version and operator number. After the update command it plays the boot loader: the
-0x5A sync (awaited for ten seconds) is answered with 9 bytes starting with 0x5A, each 128-byte
-block with its CRC (low byte first), 0xF0 is confirmed with 0xF0, 0xFF means the block comes
-again; confirmed blocks go to the image file. Two seconds without data end the boot loader.
+0x5A sync (awaited for ten seconds) is answered with 9 bytes starting with 0x5A, in two parts as a
+slow line delivers them, each 128-byte block with its CRC (low byte first), 0xF0 is confirmed with
+0xF0, 0xFF means the block comes again; confirmed blocks go to the image file. Two seconds without
+data end the boot loader. A disturbed line: --falsche-crc N answers the first N blocks with a wrong
+CRC, --falsche-bestaetigung N answers the first N confirmations with 0x00 and drops the block.
 
     socat pty,raw,echo=0,link=/tmp/pms-geraet pty,raw,echo=0,link=/tmp/ttyPMS &
     python3 stubs/PmsDevice/pms_device.py /tmp/pms-geraet /tmp/pms-firmware.bin
@@ -40,12 +42,14 @@ def crc(block):
 
 
 class Device:
-    def __init__(self, port, image, device_type, firmware, kernel, operator):
+    def __init__(self, port, image, device_type, firmware, kernel, operator, wrong_crc=0, wrong_confirmation=0):
         self.fd = os.open(port, os.O_RDWR | os.O_NOCTTY)
         tty.setraw(self.fd)
         termios.tcflush(self.fd, termios.TCIOFLUSH)
         self.image = image
         self.info = struct.pack(">HffI", device_type, firmware, kernel, operator)
+        self.wrong_crc = wrong_crc
+        self.wrong_confirmation = wrong_confirmation
 
     def read(self, count, timeout=None):
         data = b""
@@ -97,15 +101,25 @@ class Device:
                     return
                 if first[0] == 0x5A and not synced:
                     synced = True
-                    self.write(b"\x5A" + b"\x00" * 8)
+                    self.write(b"\x5A")
+                    select.select([], [], [], 0.5)
+                    self.write(b"\x00" * 8)
                     continue
                 rest = self.read(127, 2.0)
                 if rest is None:
                     continue
                 block = first + rest
-                self.write(struct.pack("<H", crc(block)))
+                if self.wrong_crc > 0:
+                    self.wrong_crc -= 1
+                    self.write(struct.pack("<H", crc(block) ^ 0xFFFF))
+                else:
+                    self.write(struct.pack("<H", crc(block)))
                 answer = self.read(1, 2.0)
-                if answer == b"\xF0":
+                if answer == b"\xF0" and self.wrong_confirmation > 0:
+                    self.wrong_confirmation -= 1
+                    self.write(b"\x00")
+                    print("Bestaetigung gestoert", flush=True)
+                elif answer == b"\xF0":
                     image.write(block)
                     image.flush()
                     self.write(b"\xF0")
@@ -144,8 +158,11 @@ def main():
     parser.add_argument("--firmware", type=float, default=3.2)
     parser.add_argument("--kernel", type=float, default=1.5)
     parser.add_argument("--betreibernr", type=int, default=1234567)
+    parser.add_argument("--falsche-crc", type=int, default=0)
+    parser.add_argument("--falsche-bestaetigung", type=int, default=0)
     args = parser.parse_args()
-    Device(args.port, args.image, args.geraetetyp, args.firmware, args.kernel, args.betreibernr).serve()
+    Device(args.port, args.image, args.geraetetyp, args.firmware, args.kernel, args.betreibernr,
+           args.falsche_crc, args.falsche_bestaetigung).serve()
 
 
 if __name__ == "__main__":

@@ -36,6 +36,34 @@ namespace Dallefen.Tests
             }
         }
 
+        [Fact]
+        public void TheDatabaseTypeSwitchesBackAndAnUnreachableServerIsSaid()
+        {
+            using (Workplace place = new Workplace())
+            {
+                Form_Dallefen form = place.Start();
+                string type = null;
+                bool sqlChecked = true;
+                place.OnDialog = dialog =>
+                {
+                    if (!(dialog is Form_Einstellungen))
+                    {
+                        return;
+                    }
+                    Field<RadioButton>(dialog, "radio_SQL").PerformClick();
+                    Type(dialog, "txt_Server", "localhost,1");
+                    Click(dialog, "bntFileDialog_Click");
+                    Field<RadioButton>(dialog, "radio_Access").PerformClick();
+                    type = Field<string>(dialog, "strDBType");
+                    sqlChecked = Field<RadioButton>(dialog, "radio_SQL").Checked;
+                };
+                Click(form, "einstellungenToolStripMenuItem_Click");
+                Assert.True(place.Said("Die Datenbanken des Servers konnten nicht gelesen werden!"));
+                Assert.Equal("Access", type);
+                Assert.False(sqlChecked);
+            }
+        }
+
         private static void NewPlant(Form_Dallefen form, string number)
         {
             Field<ToolStripMenuItem>(form, "neuToolStripMenuItem").PerformClick();
@@ -68,6 +96,8 @@ namespace Dallefen.Tests
                 // The Karten panel lists the plants; a number from that list is not saved again.
                 C1.Win.C1Command.C1NavBar navBar = Field<C1.Win.C1Command.C1NavBar>(form, "c1NavBar1");
                 navBar.SelectedPanel = Field<C1.Win.C1Command.C1NavBarPanel>(form, "c1NavBarPanel_Karten");
+                TreeView cardTree = Field<TreeView>(form, "treeView2");
+                Assert.Same(cardTree.Nodes[1], cardTree.SelectedNode);
                 navBar.SelectedPanel = Field<C1.Win.C1Command.C1NavBarPanel>(form, "c1NavBarPanel_Anlage");
                 NewPlant(form, "A-1");
                 Assert.True(place.Said("Die AnlagenNr ist schon vorhanden."));
@@ -76,6 +106,28 @@ namespace Dallefen.Tests
                 plants.MoveFirst();
                 Click(form, "löschenToolStripMenuItem_Click");
                 Assert.Equal("A-2", place.Scalar("SELECT AnlagenNr FROM PM_Anlagen"));
+            }
+        }
+
+        [Fact]
+        public void APlantTheDatabaseRefusesIsSaidAndTheViewKeepsToTheDatabase()
+        {
+            using (Workplace place = new Workplace())
+            {
+                place.Sql("INSERT INTO PM_Anlagen (AnlagenNr, Standort, Typ, Impulswertigkeit) VALUES ('A-1', 'Steg 1', 'Strom', 500);" +
+                          "CREATE TRIGGER refused_insert BEFORE INSERT ON PM_Anlagen BEGIN SELECT RAISE(ABORT, 'gesperrt'); END;" +
+                          "CREATE TRIGGER refused_delete BEFORE DELETE ON PM_Anlagen BEGIN SELECT RAISE(ABORT, 'gesperrt'); END;");
+                Form_Dallefen form = place.Start();
+                BindingSource plants = Field<BindingSource>(form, "bindingSource_Anlagen");
+                NewPlant(form, "B-2");
+                Assert.True(place.Said("Die Anlage konnte nicht gespeichert werden!"));
+                Assert.Equal(1, plants.Count);
+                Assert.Equal("A-1", Text(form, "txtAnlagenNr"));
+
+                Field<ToolStripMenuItem>(form, "löschenToolStripMenuItem").PerformClick();
+                Assert.True(place.Said("Die Anlage konnte nicht gelöscht werden!"));
+                Assert.Equal(1, plants.Count);
+                Assert.Equal("A-1", Text(form, "txtAnlagenNr"));
             }
         }
 
@@ -156,6 +208,25 @@ namespace Dallefen.Tests
                 };
                 Click(form, "benutzergruppenVerwaltenToolStripMenuItem_Click");
                 Assert.Equal(0L, place.Scalar("SELECT COUNT(*) FROM PM_Rolle"));
+            }
+        }
+
+        [Fact]
+        public void AGroupNameWithAWildcardTouchesOnlyItsOwnGroup()
+        {
+            using (Workplace place = new Workplace())
+            {
+                place.Sql("INSERT INTO PM_Rolle (RoleName, USER_RIGHTS) VALUES ('AB1', 1)");
+                Form_Dallefen form = place.Start();
+                place.OnDialog = dialog =>
+                {
+                    Type(dialog, "comboGruppe", "A_1");
+                    Field<CheckBox>(dialog, "checkRights2").Checked = true;
+                    Click(dialog, "btn_OK_Click");
+                    Click(dialog, "btn_Delete_Click");
+                };
+                Click(form, "benutzergruppenVerwaltenToolStripMenuItem_Click");
+                Assert.Equal("AB1|1", place.Scalar("SELECT group_concat(RoleName||'|'||USER_RIGHTS) FROM PM_Rolle"));
             }
         }
 

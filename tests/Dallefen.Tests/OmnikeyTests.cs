@@ -114,6 +114,13 @@ namespace Dallefen.Tests
             place.Messages.Clear();
             Click(form, "btn_Read_Click");
             Assert.True(place.Said("Ungültige oder leere Karte."));
+
+            File.Move(place.Card, place.Card + ".weg");
+            CardOnReader(false);
+            place.Messages.Clear();
+            Click(form, "KartenLöschenToolStripMenuItem_Click");
+            Assert.True(place.Said("Keine Karte im Bereich!"));
+            Assert.False(place.Said("Karte wurde erfolgreich gelöscht."));
         }
 
         private static void CardOnReader(bool present)

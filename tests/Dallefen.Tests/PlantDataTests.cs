@@ -55,23 +55,31 @@ namespace Dallefen.Tests
                 string dump = Path.Combine(place.Folder, "diagnose.bin");
                 byte[] data = new byte[1000];
                 new byte[] { 0x00, 0x01, 0xE2, 0x40, 0x00, 0x00, 0x30, 0x39 }.CopyTo(data, 0);
+                // Maximum 123,4 (scaled by 10), Impulse 1000, Wandler 10.
+                new byte[] { 0x00, 0x00, 0x04, 0xD2 }.CopyTo(data, 28);
+                new byte[] { 0x03, 0xE8, 0x00, 0x0A }.CopyTo(data, 132);
                 File.WriteAllBytes(dump, data);
                 string[][] shown = new string[3][];
+                string[] maxima = new string[2];
                 place.OnDialog = dialog =>
                 {
                     DataGridView grid = Field<DataGridView>(dialog, "dataGridView_Diagnose");
                     Func<string[]> rows = () => ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Take(2).Select(r => r[0] + "=" + r[1]).ToArray();
+                    Func<string> maximum = () => ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Where(r => r[0].ToString() == "Maximum").Select(r => r[0] + "=" + r[1]).First();
                     Call(dialog, "DiagnoseAnzeigen", dump);
                     shown[0] = rows();
+                    maxima[0] = maximum();
                     Field<RadioButton>(dialog, "radio_Andere").Checked = true;
                     Call(dialog, "DiagnoseAnzeigen", dump);
                     shown[1] = rows();
+                    maxima[1] = maximum();
                     Call(dialog, "DiagnoseAnzeigen", Path.Combine(place.Folder, "fehlt.bin"));
                     shown[2] = rows();
                 };
                 Click(form, "anlageDatenToolStripMenuItem_Click");
                 Assert.Equal(new[] { "Akt. Guthaben=12,3456", "Rückstand=123,45" }, shown[0]);
                 Assert.Equal(shown[0], shown[1]);
+                Assert.Equal(new[] { "Maximum=4,936 00.00.00 00:00", "Maximum=49,36 00.00.00 00:00" }, maxima);
                 Assert.Empty(shown[2]);
                 Assert.True(place.Said("Datenbank Fehler: "));
             }

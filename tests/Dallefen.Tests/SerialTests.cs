@@ -42,9 +42,9 @@ namespace Dallefen.Tests
             processes.Add(process);
         }
 
-        private void StartDevice()
+        private void StartDevice(string disturbance = "")
         {
-            Run("python3", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "pms_device.py") + " " + Path.Combine(place.Folder, "geraet") + " " + image);
+            Run("python3", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "pms_device.py") + " " + Path.Combine(place.Folder, "geraet") + " " + image + " " + disturbance);
             for (int i = 0; i < 100 && !Printed("Anlage bereit"); i++)
             {
                 Thread.Sleep(50);
@@ -120,12 +120,11 @@ namespace Dallefen.Tests
             Assert.Contains("BetreiberNr:\t1234567", info);
         }
 
-        [Fact]
-        public void AFirmwareUpdateLeavesTheFilePaddedToWholeBlocksInTheDevice()
+        /// <summary>Sends the firmware file with these bytes to the device started with the disturbance given.</summary>
+        private void Update(byte[] data, string disturbance = "")
         {
-            StartDevice();
+            StartDevice(disturbance);
             string firmware = Path.Combine(place.Folder, "pms.bin");
-            byte[] data = Enumerable.Range(0, 1000).Select(i => (byte)(i * 7)).ToArray();
             File.WriteAllBytes(firmware, data);
             Form_Dallefen form = CardTests.Cards(place);
             form.strFir_File = firmware;
@@ -135,9 +134,29 @@ namespace Dallefen.Tests
                 Call(dialog, "FirmwareUpdate");
             };
             Click(form, "serielleKommunikationToolStripMenuItem_Click");
+        }
+
+        [Fact]
+        public void AFirmwareUpdateLeavesTheFilePaddedToWholeBlocksInTheDevice()
+        {
+            byte[] data = Enumerable.Range(0, 1000).Select(i => (byte)(i * 7)).ToArray();
+            Update(data);
             Assert.True(place.Said("Firmware-Update war erfolgreich."));
             Assert.True(Printed("Block 8 bestaetigt"));
             Assert.Equal(data.Concat(Enumerable.Repeat((byte)0xFF, 24)), File.ReadAllBytes(image));
+        }
+
+        [Theory]
+        [InlineData("--falsche-crc 3")]
+        [InlineData("--falsche-bestaetigung 3")]
+        public void ABlockFailedThreeTimesEndsTheUpdateWhenNoRestartIsWanted(string disturbance)
+        {
+            place.Answers.Enqueue(DialogResult.Yes);
+            place.Answers.Enqueue(DialogResult.No);
+            Update(new byte[1000], disturbance);
+            Assert.True(place.Said("Firmware-Update wurde nach drei Fehlversuchen abgebrochen."));
+            Assert.False(place.Said("Firmware-Update war erfolgreich."));
+            Assert.Empty(File.ReadAllBytes(image));
         }
 
         [Fact]

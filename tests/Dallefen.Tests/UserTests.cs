@@ -85,6 +85,16 @@ namespace Dallefen.Tests
                 Logins(place, new string[] { null });
                 Assert.False(cancelled.SetDatabase());
                 Assert.False(cancelled.Visible);
+
+                // Logged in to a system database whose password is not the program's: the login asks.
+                Logins(place, "anna/a1");
+                Form_Dallefen system = place.Start();
+                system.strUseSysDB = "YES";
+                place.Messages.Clear();
+                Logins(place, "anna/system", "anna/a1");
+                Assert.True(system.SetDatabase());
+                Assert.True(place.Said("Anmeldung für Benutzer 'anna' ist fehlgeschlagen!"));
+                Assert.Equal(17u, Field<uint>(system, "UserRights"));
             }
         }
 

@@ -174,8 +174,14 @@ namespace Dallefen.Tests
                 Form dialog = form;
                 dialog.BeginInvoke((MethodInvoker)delegate
                 {
-                    OnDialog(dialog);
-                    dialog.Close();
+                    try
+                    {
+                        OnDialog(dialog);
+                    }
+                    finally
+                    {
+                        dialog.Close();
+                    }
                 });
             }
         }
