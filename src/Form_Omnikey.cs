@@ -12,8 +12,8 @@ namespace Dallefen
     /// </summary>
     public partial class Form_Omnikey : Form
     {
-        private const UInt16 READ_MIFRARE_CARD = 2;
-        private const UInt16 WRITE_MIFRARE_CARD = 4;
+        private const UInt16 READ_MIFARE_CARD = 2;
+        private const UInt16 WRITE_MIFARE_CARD = 4;
         private const UInt16 CHANGEKEYS = 10;
 
         public byte CardStatus;
@@ -329,11 +329,11 @@ namespace Dallefen
                 label_Status.Text = ReaderName.Length == 0 ? "Kein Omnikey 5x22 Kartenleser gefunden!" : "Keine Karte im Bereich!";
                 MessageBox.Show(label_Status.Text, "Omnikey", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            else if (Command == READ_MIFRARE_CARD)
+            else if (Command == READ_MIFARE_CARD)
             {
                 CardCommunicationResult = ReadBlocksSilent();
             }
-            else if (Command == WRITE_MIFRARE_CARD)
+            else if (Command == WRITE_MIFARE_CARD)
             {
                 CardCommunicationResult = WriteBlocks();
             }

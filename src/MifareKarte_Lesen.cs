@@ -14,8 +14,8 @@ namespace Dallefen
         #region Membervariablen
 
         private const UInt16 IS_CARD_IN_SLOT = (1);
-        private const UInt16 READ_MIFRARE_CARD = (2);
-        private const UInt16 WRITE_MIFRARE_CARD = (4);
+        private const UInt16 READ_MIFARE_CARD = (2);
+        private const UInt16 WRITE_MIFARE_CARD = (4);
         private const UInt16 IS_5X22_PRESENT = (8);
 
         public string Datum;
@@ -213,7 +213,7 @@ namespace Dallefen
                 myForm.StartBlock = StartBlock;
                 myForm.EndBlock = EndBlock;
 
-                if (command == READ_MIFRARE_CARD && PossiblePara > 0)
+                if (command == READ_MIFARE_CARD && PossiblePara > 0)
                 {
                     UInt16 res = myForm.ReadBlocksSilent();
                     ReadData = myForm.CardMemory;
@@ -221,7 +221,7 @@ namespace Dallefen
                 }
                 else
                 {
-                    if (command == WRITE_MIFRARE_CARD)
+                    if (command == WRITE_MIFARE_CARD)
                     {
                         myForm.CardMemory = WriteData;
                         myForm.DoNotChangeKeys = DoNotChangeKeys;
@@ -230,7 +230,7 @@ namespace Dallefen
                     myForm.ShowDialog();
                     CardStatus = myForm.CardStatus;               
 
-                    if (command == READ_MIFRARE_CARD)
+                    if (command == READ_MIFARE_CARD)
                         ReadData = myForm.CardMemory;
 
                     myForm.Dispose();
@@ -253,7 +253,7 @@ namespace Dallefen
             StartBlock = Block;
             EndBlock = Block;
 
-            if (CardCommunication5422(0, READ_MIFRARE_CARD) > 0)
+            if (CardCommunication5422(0, READ_MIFARE_CARD) > 0)
                 return 1;			        // Card Communication Failed
 
             i = 0;
@@ -283,7 +283,7 @@ namespace Dallefen
             EndBlock = Block;
             DoNotChangeKeys = 1;
 
-            return CardCommunication5422(0, WRITE_MIFRARE_CARD);
+            return CardCommunication5422(0, WRITE_MIFARE_CARD);
         }
         #endregion
 
@@ -1006,7 +1006,7 @@ namespace Dallefen
                     EndBlock = data_index;
                     // The first half of the entry is read silently. The second half further down
                     // goes through DataRead and so through the dialog path.
-                    if (CardCommunication5422(1, READ_MIFRARE_CARD) > 0)
+                    if (CardCommunication5422(1, READ_MIFARE_CARD) > 0)
                         return false;
 
                     temp = 0;

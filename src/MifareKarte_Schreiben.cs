@@ -12,8 +12,8 @@ namespace Dallefen
     {
         private const ushort IS_CARD_IN_SLOT = 0x01;
         private const ushort IS_5X22_PRESENT = 0x08;
-        private const ushort READ_MIFRARE_CARD = 0x02;
-        private const ushort WRITE_MIFRARE_CARD = 0x04;
+        private const ushort READ_MIFARE_CARD = 0x02;
+        private const ushort WRITE_MIFARE_CARD = 0x04;
         private const ushort CHANGEKEYS = 0x0A;
 
         public OleDbConnection con;
@@ -38,7 +38,7 @@ namespace Dallefen
 
             StartBlock = Block;
             EndBlock = Block;
-            if (CardCommunication5422(1, READ_MIFRARE_CARD) > 0) return 1;
+            if (CardCommunication5422(1, READ_MIFARE_CARD) > 0) return 1;
 
             result = 0;
 
@@ -75,7 +75,7 @@ namespace Dallefen
             // Every single-block write through DataWrite sends 1 here. Only KarteLoeschen's bulk
             // write sends 0.
             DoNotChangeKeys = 1;
-            return CardCommunication5422(0, WRITE_MIFRARE_CARD);
+            return CardCommunication5422(0, WRITE_MIFARE_CARD);
         }
 
         /// <summary>
@@ -106,14 +106,14 @@ namespace Dallefen
 
             // A read with PossiblePara above 0 runs silently with no dialog. DataRead always
             // passes 1, so its reads never block on a modal window.
-            if (command == READ_MIFRARE_CARD && PossiblePara > 0)
+            if (command == READ_MIFARE_CARD && PossiblePara > 0)
             {
                 ushort cmdResult = OmnikeyForm.ReadBlocksSilent();
                 ReadData = OmnikeyForm.CardMemory;
                 return cmdResult;
             }
 
-            if (command == WRITE_MIFRARE_CARD)
+            if (command == WRITE_MIFARE_CARD)
             {
                 OmnikeyForm.CardMemory = WriteData;
                 OmnikeyForm.DoNotChangeKeys = DoNotChangeKeys;
@@ -124,7 +124,7 @@ namespace Dallefen
             OmnikeyForm.ShowDialog();
 
             CardStatus = OmnikeyForm.CardStatus;
-            if (command == READ_MIFRARE_CARD) ReadData = OmnikeyForm.CardMemory;
+            if (command == READ_MIFARE_CARD) ReadData = OmnikeyForm.CardMemory;
             // The key change runs only after the dialog has closed, using the dialog's state at
             // that moment.
             if (command == CHANGEKEYS) OmnikeyForm.ChangeKeys();
@@ -1181,7 +1181,7 @@ namespace Dallefen
                     WriteData += "00000000000000000000000000000000";
                 }
 
-                if (CardCommunication5422(0, WRITE_MIFRARE_CARD) > 0) return false;
+                if (CardCommunication5422(0, WRITE_MIFARE_CARD) > 0) return false;
 
                 return true;
             }
