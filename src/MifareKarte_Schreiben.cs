@@ -80,7 +80,7 @@ namespace Dallefen
 
         /// <summary>
         /// A new Form_Omnikey is built for every call, so no reader state is carried between calls
-        /// except what is copied in and out here. Command 10 used elsewhere is CHANGEKEYS (0x0A).
+        /// except what is copied in and out here.
         /// </summary>
         private int CardCommunication5422(byte PossiblePara, ushort command)
         {
@@ -182,7 +182,7 @@ namespace Dallefen
             if (CardReaderTyp54)
             {
                 //Omnikey Card-Reader
-                if (CardCommunication5422(0, 10) > 0) return false;
+                if (CardCommunication5422(0, CHANGEKEYS) > 0) return false;
 
                 byte[] szBlockRWData = new byte[16];
                 Encoding Asciiencoding = Encoding.ASCII;
@@ -580,9 +580,9 @@ namespace Dallefen
                 //Storno-Daten sichern
                 strArrayStorno[0] = string.Format("{0:X}{1:X}{2:X}{3:X}", szBlockRWData[0], szBlockRWData[1], szBlockRWData[2], szBlockRWData[3]);
 
-                // 10 is CHANGEKEYS. It is sent after block 0 has been read, so the ID is captured
-                // before the key change.
-                if (CardCommunication5422(0, 10) > 0) return false;
+                // CHANGEKEYS is sent after block 0 has been read, so the ID is captured before the
+                // key change.
+                if (CardCommunication5422(0, CHANGEKEYS) > 0) return false;
 
                 Encoding Asciiencoding = Encoding.ASCII;
                 Encoding uniEncoding = Encoding.Unicode;
