@@ -72,7 +72,7 @@ namespace Dallefen
             InitializeComponent();
         }
 
-        public Form_Omnikey(byte PossiblePara, UInt16 command) : this()
+        public Form_Omnikey(byte Silent, UInt16 command) : this()
         {
             Command = command;
         }

@@ -186,55 +186,55 @@ namespace Dallefen
         #region 5422 Communication
         /// <summary>
         /// Runs one exchange with the 5x22 reader through Form_Omnikey. Presence and slot checks
-        /// return directly. A read with PossiblePara &gt; 0 runs silently without a dialog. Every
+        /// return directly. A read with Silent &gt; 0 runs silently without a dialog. Every
         /// other read or write opens the form modally and copies the status back after it closes.
         /// </summary>
-        private Int32 CardCommunication5422(byte PossiblePara, UInt16 command)
+        private Int32 CardCommunication5422(byte Silent, UInt16 command)
         {
-            Form_Omnikey myForm = new Form_Omnikey(PossiblePara, command);
+            Form_Omnikey OmnikeyForm = new Form_Omnikey(Silent, command);
 
             // Reset on every call. Only a write copies the caller's DoNotChangeKeys over it.
-            myForm.DoNotChangeKeys = 0;
+            OmnikeyForm.DoNotChangeKeys = 0;
 
             if (command == IS_5X22_PRESENT)
             {
-                return myForm.Is_5x22_Present();
+                return OmnikeyForm.Is_5x22_Present();
             }
             else if (command == IS_CARD_IN_SLOT)
             {
-                myForm.IsCardInSlot();
-                CardStatus = myForm.CardStatus;
-                return (myForm.CardCommunicationResult);
+                OmnikeyForm.IsCardInSlot();
+                CardStatus = OmnikeyForm.CardStatus;
+                return (OmnikeyForm.CardCommunicationResult);
             }
             else
             {
                 // The form reads the blocks from StartBlock through EndBlock, so callers set both
                 // before calling.
-                myForm.StartBlock = StartBlock;
-                myForm.EndBlock = EndBlock;
+                OmnikeyForm.StartBlock = StartBlock;
+                OmnikeyForm.EndBlock = EndBlock;
 
-                if (command == READ_MIFARE_CARD && PossiblePara > 0)
+                if (command == READ_MIFARE_CARD && Silent > 0)
                 {
-                    UInt16 res = myForm.ReadBlocksSilent();
-                    ReadData = myForm.CardMemory;
+                    UInt16 res = OmnikeyForm.ReadBlocksSilent();
+                    ReadData = OmnikeyForm.CardMemory;
                     return(res);
                 }
                 else
                 {
                     if (command == WRITE_MIFARE_CARD)
                     {
-                        myForm.CardMemory = WriteData;
-                        myForm.DoNotChangeKeys = DoNotChangeKeys;
+                        OmnikeyForm.CardMemory = WriteData;
+                        OmnikeyForm.DoNotChangeKeys = DoNotChangeKeys;
                     }
 
-                    myForm.ShowDialog();
-                    CardStatus = myForm.CardStatus;               
+                    OmnikeyForm.ShowDialog();
+                    CardStatus = OmnikeyForm.CardStatus;               
 
                     if (command == READ_MIFARE_CARD)
-                        ReadData = myForm.CardMemory;
+                        ReadData = OmnikeyForm.CardMemory;
 
-                    myForm.Dispose();
-                    return (myForm.CardCommunicationResult);
+                    OmnikeyForm.Dispose();
+                    return (OmnikeyForm.CardCommunicationResult);
                 }
             }
         }
@@ -242,7 +242,7 @@ namespace Dallefen
 
         #region 5422 Read/Write
         /// <summary>
-        /// Reads one 16-byte block through the modal dialog path (PossiblePara 0). Returns 1 on
+        /// Reads one 16-byte block through the modal dialog path (Silent 0). Returns 1 on
         /// failure. If fewer than 32 hex characters come back, it still returns 0 and the buffer
         /// keeps its previous contents.
         /// </summary>

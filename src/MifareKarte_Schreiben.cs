@@ -82,9 +82,9 @@ namespace Dallefen
         /// A new Form_Omnikey is built for every call, so no reader state is carried between calls
         /// except what is copied in and out here.
         /// </summary>
-        private int CardCommunication5422(byte PossiblePara, ushort command)
+        private int CardCommunication5422(byte Silent, ushort command)
         {
-            Form_Omnikey OmnikeyForm = new Form_Omnikey(PossiblePara, command);
+            Form_Omnikey OmnikeyForm = new Form_Omnikey(Silent, command);
             OmnikeyForm.DoNotChangeKeys = 0;
 
             // Presence and slot checks return without showing the dialog or touching StartBlock
@@ -104,9 +104,9 @@ namespace Dallefen
             OmnikeyForm.StartBlock = StartBlock;
             OmnikeyForm.EndBlock = EndBlock;
 
-            // A read with PossiblePara above 0 runs silently with no dialog. DataRead always
+            // A read with Silent above 0 runs silently with no dialog. DataRead always
             // passes 1, so its reads never block on a modal window.
-            if (command == READ_MIFARE_CARD && PossiblePara > 0)
+            if (command == READ_MIFARE_CARD && Silent > 0)
             {
                 ushort cmdResult = OmnikeyForm.ReadBlocksSilent();
                 ReadData = OmnikeyForm.CardMemory;
