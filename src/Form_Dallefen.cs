@@ -349,28 +349,28 @@ namespace Dallefen
         #region Menu Karte
         private void KundenkarteRückgabeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            MifareKarte_Lesen patterncardgen = new MifareKarte_Lesen();
-            patterncardgen.MifareCardRW = MifareCardRW;
-            patterncardgen.CardReaderTyp54 = CardReaderTyp54;
-            patterncardgen.strDBType = strDBType;
-            patterncardgen.con = con;
-            patterncardgen.sqlcon = sqlcon;
+            MifareKarte_Lesen cardreader = new MifareKarte_Lesen();
+            cardreader.MifareCardRW = MifareCardRW;
+            cardreader.CardReaderTyp54 = CardReaderTyp54;
+            cardreader.strDBType = strDBType;
+            cardreader.con = con;
+            cardreader.sqlcon = sqlcon;
 
 
-            if (patterncardgen.Karte_Lesen(ref progressBarKarten))
+            if (cardreader.Karte_Lesen(ref progressBarKarten))
             {
-                if (patterncardgen.Betriebsart == 0)
+                if (cardreader.Betriebsart == 0)
                 {
                     txtDatum.Text = "";
                 }
                 else
                 {
-                    txtDatum.Text = patterncardgen.Datum;
+                    txtDatum.Text = cardreader.Datum;
                 }
-                txtGuthaben.Text = String.Format("{0:N}", patterncardgen.Guthaben);
-                txtReserve.Text = String.Format("{0:N}", patterncardgen.Reserve);
+                txtGuthaben.Text = String.Format("{0:N}", cardreader.Guthaben);
+                txtReserve.Text = String.Format("{0:N}", cardreader.Reserve);
                 txtInfo.Clear();
-                if ((patterncardgen.KartenTyp & 0x01) == 0x01)
+                if ((cardreader.KartenTyp & 0x01) == 0x01)
                 {
                     MessageBox.Show("Rückgabe Funktion bei Servicekarten nicht möglich.", "Servicekarte", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
@@ -383,7 +383,7 @@ namespace Dallefen
                 treeView2.Focus();
 
                 String[] RingdatenInfo = new String[14];
-                patterncardgen.Ringdaten_Lesen(ref progressBarKarten, ref RingdatenInfo);
+                cardreader.Ringdaten_Lesen(ref progressBarKarten, ref RingdatenInfo);
                 txtInfo.Clear();
                 txtInfo.ForeColor = Color.Black;
                 for (int k = 0; k < 14; k++)
@@ -394,7 +394,7 @@ namespace Dallefen
                     }
                     txtInfo.Text += RingdatenInfo[k] + "\r\n";
                 }
-                switch (patterncardgen.KartenStatus)
+                switch (cardreader.KartenStatus)
                 {
                     case 0:
                         txtStatusKarte.Text = "Neu";
@@ -960,13 +960,13 @@ namespace Dallefen
 
         private void btn_Read_Click(object sender, EventArgs e)
         {
-            MifareKarte_Lesen patterncardgen = new MifareKarte_Lesen();
-            patterncardgen.strDBType = strDBType;
-            patterncardgen.con = con;
-            patterncardgen.sqlcon = sqlcon;
+            MifareKarte_Lesen cardreader = new MifareKarte_Lesen();
+            cardreader.strDBType = strDBType;
+            cardreader.con = con;
+            cardreader.sqlcon = sqlcon;
 
-            patterncardgen.MifareCardRW = MifareCardRW;
-            patterncardgen.CardReaderTyp54 = CardReaderTyp54;
+            cardreader.MifareCardRW = MifareCardRW;
+            cardreader.CardReaderTyp54 = CardReaderTyp54;
 
             txtGuthaben.Text = "0,00";
             txtGuthabenNeu.Text = "0,00";
@@ -977,9 +977,9 @@ namespace Dallefen
             radioButton50.Checked = false;
             txtSchiffskennzeichen.Enabled = false;
 
-            if (patterncardgen.Karte_Lesen(ref progressBarKarten))
+            if (cardreader.Karte_Lesen(ref progressBarKarten))
             {
-                if (patterncardgen.Betriebsart == 0)
+                if (cardreader.Betriebsart == 0)
                 {
                     txtDatum.Text = "";
                     txtGuthaben.Text = String.Format("{0:N}", 0);
@@ -987,14 +987,14 @@ namespace Dallefen
                 }
                 else
                 {
-                    txtDatum.Text = patterncardgen.Datum;
-                    txtGuthaben.Text = String.Format("{0:N}", patterncardgen.Guthaben);
-                    txtReserve.Text = String.Format("{0:N}", patterncardgen.Reserve);
+                    txtDatum.Text = cardreader.Datum;
+                    txtGuthaben.Text = String.Format("{0:N}", cardreader.Guthaben);
+                    txtReserve.Text = String.Format("{0:N}", cardreader.Reserve);
                 }
                 txtInfo.Clear();
                 txtInfo.ForeColor = Color.Black;
 
-                if (patterncardgen.CardSelect == 6)
+                if (cardreader.CardSelect == 6)
                 {
                     if (DialogResult.Yes == MessageBox.Show("Diese Karte ist eine Datenkarte.\r\nDaten der Karte auslesen?", "Karte lesen", MessageBoxButtons.YesNo, MessageBoxIcon.Information))
                     {
@@ -1008,12 +1008,12 @@ namespace Dallefen
                     }
                 }
 
-                if ((patterncardgen.KartenTyp & 0x01) == 0x01)
+                if ((cardreader.KartenTyp & 0x01) == 0x01)
                 {
                     panel_Kundenkarten.Visible = false;
                     panel_Servicekarten.Visible = true;
                     btn_Write.Enabled = true;
-                    if ((patterncardgen.KartenTyp & 0x02) == 0x02)
+                    if ((cardreader.KartenTyp & 0x02) == 0x02)
                     {
                         checkBox_Service_Init.Checked = true;
                     }
@@ -1021,7 +1021,7 @@ namespace Dallefen
                     {
                         checkBox_Service_Init.Checked = false;
                     }
-                    if ((patterncardgen.KartenTyp & 0x20) == 0x20)
+                    if ((cardreader.KartenTyp & 0x20) == 0x20)
                     {
                         checkBox_TarifAnderung.Checked = true;
                     }
@@ -1029,7 +1029,7 @@ namespace Dallefen
                     {
                         checkBox_TarifAnderung.Checked = false;
                     }
-                    if ((patterncardgen.KartenTyp & 0x80) == 0x80)
+                    if ((cardreader.KartenTyp & 0x80) == 0x80)
                     {
                         checkBox_Service_Upd.Checked = true;
                     }
@@ -1046,7 +1046,7 @@ namespace Dallefen
                     try
                     {
                         OleDbCommand commandAnlage = new OleDbCommand("Select Typ from PM_Anlagen where AnlagenNr Like @AnlagenNr", con);
-                        commandAnlage.Parameters.AddWithValue("@AnlagenNr", patterncardgen.AnlagenNr ?? "");
+                        commandAnlage.Parameters.AddWithValue("@AnlagenNr", cardreader.AnlagenNr ?? "");
                         OleDbDataReader readerAnlage = commandAnlage.ExecuteReader();
                         if (readerAnlage.Read())
                         {
@@ -1054,17 +1054,17 @@ namespace Dallefen
                             if (readerAnlage[0].ToString() == "Wasser")
                             {
                                 EinheitString = "m³";
-                                patterncardgen.ZStand1 /= 10;
-                                patterncardgen.ZStand2 /= 10;
+                                cardreader.ZStand1 /= 10;
+                                cardreader.ZStand2 /= 10;
                             }
-                            comboBox_AnlagenNr.Text = patterncardgen.AnlagenNr;
-                            txtInfo.Text = "Impulse:\t" + patterncardgen.Impulse.ToString() + " Imp/" + EinheitString + "\r\n";
-                            txtInfo.Text += "ZStand:\t\t" + patterncardgen.ZStand1.ToString("F2",System.Globalization.CultureInfo.InstalledUICulture) + " " + EinheitString + "\r\n";
-                            txtInfo.Text += "Tarif:\t\t" + patterncardgen.Tarif1.ToString("F4", System.Globalization.CultureInfo.InstalledUICulture) + " €/" + EinheitString + "\r\n";
+                            comboBox_AnlagenNr.Text = cardreader.AnlagenNr;
+                            txtInfo.Text = "Impulse:\t" + cardreader.Impulse.ToString() + " Imp/" + EinheitString + "\r\n";
+                            txtInfo.Text += "ZStand:\t\t" + cardreader.ZStand1.ToString("F2",System.Globalization.CultureInfo.InstalledUICulture) + " " + EinheitString + "\r\n";
+                            txtInfo.Text += "Tarif:\t\t" + cardreader.Tarif1.ToString("F4", System.Globalization.CultureInfo.InstalledUICulture) + " €/" + EinheitString + "\r\n";
                         }
                         else
                         {
-                            if (((patterncardgen.KartenTyp & 0x02) == 0x02)||((patterncardgen.KartenTyp & 0x20) == 0x20))
+                            if (((cardreader.KartenTyp & 0x02) == 0x02)||((cardreader.KartenTyp & 0x20) == 0x20))
                             {
                                 MessageBox.Show("Die AnlagenNummer ist nicht in der Datenbank.", "Karte lesen", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
@@ -1083,7 +1083,7 @@ namespace Dallefen
                     panel_Kundenkarten.Visible = true;
                     panel_Servicekarten.Visible = false;
                     txtSchiffskennzeichen.Enabled = true;
-                    txtSchiffskennzeichen.Text = patterncardgen.Schiffskennzeichen;
+                    txtSchiffskennzeichen.Text = cardreader.Schiffskennzeichen;
                     if ((UserRights & USER_RIGHT_CUSTCARD_ZERO) == USER_RIGHT_CUSTCARD_ZERO)
                     {
                         radioButton10.Enabled = false;
@@ -1115,7 +1115,7 @@ namespace Dallefen
                     treeView2.Focus();
 
                     String[] RingdatenInfo = new String[14];
-                    patterncardgen.Ringdaten_Lesen(ref progressBarKarten, ref RingdatenInfo);
+                    cardreader.Ringdaten_Lesen(ref progressBarKarten, ref RingdatenInfo);
                     txtInfo.Clear();
                     for (int k = 0; k < 14; k++)
                     {
@@ -1126,7 +1126,7 @@ namespace Dallefen
                         txtInfo.Text += RingdatenInfo[k] + "\r\n";
                     }
                 }
-                switch (patterncardgen.KartenStatus)
+                switch (cardreader.KartenStatus)
                 {
                     case 0:
                         txtStatusKarte.Text = "Neu";
