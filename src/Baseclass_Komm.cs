@@ -383,8 +383,8 @@ public class Baseclass_Komm {
 		byte[] TmpBuffer ;
 		byte[] TmpBuffer1 ;
 		byte[] RBuffer ;
-		ushort Temp ;
-		uint LastChecksum ;
+		ushort StartAddress ;
+		uint Address ;
 		ushort Checksum ;
 		bool Restart ;
 		do {
@@ -392,16 +392,16 @@ public class Baseclass_Komm {
 			TmpBuffer = new byte[128] ;
 			TmpBuffer1 = new byte[1] ;
 			RBuffer = new byte[9] ;
-			// Address of the first block. LastChecksum counts upward from here by 128 per accepted
+			// Address of the first block. Address counts upward from there by 128 per accepted
 			// block.
-			Temp = 0x2000 ;		//nächster Block für alte Firmware
+			StartAddress = 0x2000 ;		//nächster Block für alte Firmware
 			// The progress maximum counts only whole blocks, so a short last block can push
 			// Increment past the maximum.
 			progressBar.Maximum = (int)(filesize / 128) ;
 			textBox.Items.Clear();
 			textBox.Update() ;
 			Checksum = 0 ;
-			LastChecksum = 0 ;
+			Address = 0 ;
 			RBPointer = 0;
 			serialport.DiscardInBuffer();		//wegen alter Firmware notwendig, sonst Timeout
 			serialport.DiscardOutBuffer();
@@ -429,7 +429,7 @@ public class Baseclass_Komm {
 				textBox.Items.Add("Fehler serielle Kommunikation: Falscher Rückgabewert (0x5A |" + RBuffer[0].ToString() + ")");
 				textBox.Update();
 			}
-			LastChecksum = Temp ; 
+			Address = StartAddress ; 
 			do {
 				TmpBuffer = binReader.ReadBytes(128) ; 
 				// A short last block is padded with 0xFF to 128 bytes, so every write and CRC
@@ -437,8 +437,8 @@ public class Baseclass_Komm {
 				if (TmpBuffer.Length < 128) { // Auffüllen letzter Block mit 0xFF
 					byte[] Padded = new byte[128] ;
 					Array.Copy(TmpBuffer, Padded, TmpBuffer.Length) ;
-					for (int i4 = TmpBuffer.Length ; i4 < 128 ; i4++) {
-						Padded[i4] = 0xFF ;
+					for (int i = TmpBuffer.Length ; i < 128 ; i++) {
+						Padded[i] = 0xFF ;
 					}
 					TmpBuffer = Padded ;
 				}
@@ -448,8 +448,8 @@ public class Baseclass_Komm {
 					}
 				}
 				Checksum = 0 ;
-				for (int i5 = 0 ; i5 < 128 ; i5++) {
-					CRCheck ( TmpBuffer[i5] ,ref Checksum)  ;
+				for (int i = 0 ; i < 128 ; i++) {
+					CRCheck ( TmpBuffer[i] ,ref Checksum)  ;
 				}
 				byte Counter ;
 				Counter = 0 ;
@@ -487,10 +487,10 @@ public class Baseclass_Komm {
 						} while (RBPointer != 1) ;
 						if (RBuffer [ 0 ] == 0xF0) {
 							progressBar.Increment(1);
-							LastChecksum += 128 ;
+							Address += 128 ;
 							// Logs every 8 KiB, e.g. at 0x4000 it logs range 0x02000-0x03FFF.
-							if (((LastChecksum % 8192) == 0) &&( LastChecksum > 0x2000)) {
-								textBox.Items.Add(string.Format("Daten korrekt Adr. {0:X5} - {1:X5}\r\n",(LastChecksum - 8192),(LastChecksum - 1))); 
+							if (((Address % 8192) == 0) &&( Address > StartAddress)) {
+								textBox.Items.Add(string.Format("Daten korrekt Adr. {0:X5} - {1:X5}\r\n",(Address - 8192),(Address - 1))); 
 								textBox.Update();
 							}
 							break ;
@@ -508,7 +508,7 @@ public class Baseclass_Komm {
 						}
 					}
 					Counter++ ;
-					textBox.Items.Add(string.Format("Schreibfehler({0:D}) - {1:X5}\r\n",Counter,LastChecksum));
+					textBox.Items.Add(string.Format("Schreibfehler({0:D}) - {1:X5}\r\n",Counter,Address));
 					textBox.Update();
 					Sleep(50) ;
 				}
@@ -518,8 +518,8 @@ public class Baseclass_Komm {
 						// entry from the start.
 						binReader.BaseStream.Seek(0, SeekOrigin.Begin);
 						const int T_SEC = 5 ;	//Anzahl der Sekunden Wartezeit
-						for (int i6 = T_SEC; i6 > 0; i6--) {
-							textBox.Items.Add("Bitte Warten, " + i6.ToString() + " Sekunden ..."); 
+						for (int i = T_SEC; i > 0; i--) {
+							textBox.Items.Add("Bitte Warten, " + i.ToString() + " Sekunden ..."); 
 							textBox.Update() ;
 							Sleep( 1000) ;
 						}
@@ -543,9 +543,9 @@ public class Baseclass_Komm {
 						return -4 ;
 					}
 				}
-			} while ((long)LastChecksum < filesize + Temp - 1);
+			} while (Address < filesize + StartAddress - 1);
 		} while (Restart) ;
-		if ((long)LastChecksum >= filesize + Temp - 1) {
+		if (Address >= filesize + StartAddress - 1) {
 			MessageBox.Show("Firmware-Update war erfolgreich.", "Firmware-Update", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 		return 1 ;
