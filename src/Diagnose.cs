@@ -142,7 +142,7 @@ namespace Dallefen
             string strHilf;
             Int32 Rows;
             String strDatum;
-            Single Impulsvergangenezeit;
+            Single fMaximum;
 
             Int16 Impulsfaktor, Wandler;
 
@@ -250,7 +250,7 @@ namespace Dallefen
                                                  bDiagnoseDaten[Zeiger + 4], bDiagnoseDaten[Zeiger + 1], bDiagnoseDaten[Zeiger]);
             // The raw maximum divided by 10 is held back here so it can be converted once the
             // pulse factor and the transformer value are known.
-            Impulsvergangenezeit = fHilf;
+            fMaximum = fHilf;
             Zeiger += 9;
 
             SwapBytes4(ref bDiagnoseDaten, Zeiger);
@@ -421,9 +421,9 @@ namespace Dallefen
             // For pms410 the displayed transformer value is divided by 10, so a raw 150 is shown
             // as 15.
             if (system=="pms410")
-                AddNewRow("Wandler", ((float)Wandler/10d).ToString(), ref dsDiagnose);
+                AddNewRow("Wandler", (Wandler / 10d).ToString(), ref dsDiagnose);
             else
-                AddNewRow("Wandler", ((float)Wandler).ToString(), ref dsDiagnose);
+                AddNewRow("Wandler", Wandler.ToString(), ref dsDiagnose);
             Zeiger += 2;
 
 
@@ -432,13 +432,13 @@ namespace Dallefen
             // arithmetic is float, so an Impulsfaktor of 0 produces Infinity or NaN instead of an
             // exception. As for the backup Maximum, the division by 10 is applied only for pms410.
             if (system == "pms410")
-                Impulsvergangenezeit = Impulsvergangenezeit * 40F / Impulsfaktor * Wandler / 10F;
+                fMaximum = fMaximum * 40F / Impulsfaktor * Wandler / 10F;
             else
-                Impulsvergangenezeit = Impulsvergangenezeit * 40F / Impulsfaktor * Wandler;
+                fMaximum = fMaximum * 40F / Impulsfaktor * Wandler;
 
             // This overwrites the placeholder Maximum row with the converted value followed by its
             // timestamp.
-            dsDiagnose.Tables[0].Rows[Rows - 1][1] = (Impulsvergangenezeit.ToString() + strDatum);
+            dsDiagnose.Tables[0].Rows[Rows - 1][1] = (fMaximum.ToString() + strDatum);
 
             // The credit days are stored as day, month and two-digit year, and the century is
             // written in as "20".
