@@ -114,7 +114,7 @@ namespace Dallefen
 
                     reader.Close();
                 }
-                catch (System.Exception ex)
+                catch
                 {
                     return false;
                 }
@@ -333,11 +333,9 @@ namespace Dallefen
                         {
                             // An impossible date only throws inside this try. Datum is kept as
                             // formatted either way.
-                            DateTime dt = System.Convert.ToDateTime(Datum);
-                            DateTimeKind d = dt.Kind;
-                            d.ToString();
+                            System.Convert.ToDateTime(Datum);
                         }
-                        catch (System.Exception ex)
+                        catch
                         {                            
                         }
                     }
@@ -394,12 +392,12 @@ namespace Dallefen
                             temp = BitConverter.ToInt32(bBlocksData, 0);
                             // Meter readings are stored as signed hundredths. Example: raw 250075
                             // gives 2500.75.
-                            ZStand1 = (Single)temp;
+                            ZStand1 = temp;
                             ZStand1 /= 100;
 
                             MifareCardRW.SwapBytes4(ref bBlocksData, 4);
                             temp = BitConverter.ToInt32(bBlocksData, 4);
-                            ZStand2 = (Single)temp;
+                            ZStand2 = temp;
                             ZStand2 /= 100;
 
                             MifareCardRW.SwapBytes2(ref bBlocksData, 8);
@@ -524,11 +522,9 @@ namespace Dallefen
 
                         try
                         {
-                            DateTime dt = System.Convert.ToDateTime(Datum);
-                            DateTimeKind d = dt.Kind;
-                            d.ToString();
+                            System.Convert.ToDateTime(Datum);
                         }
-                        catch (System.Exception ex)
+                        catch
                         {
                         }
                     }
@@ -575,12 +571,12 @@ namespace Dallefen
                         {
                             MifareCardRW.SwapBytes4(ref bBlocksData, 0);
                             temp = BitConverter.ToInt32(bBlocksData, 0);
-                            ZStand1 = (Single)temp;
+                            ZStand1 = temp;
                             ZStand1 /= 100;
 
                             MifareCardRW.SwapBytes4(ref bBlocksData, 4);
                             temp = BitConverter.ToInt32(bBlocksData, 4);
-                            ZStand2 = (Single)temp;
+                            ZStand2 = temp;
                             ZStand2 /= 100;
 
                             MifareCardRW.SwapBytes2(ref bBlocksData, 8);
@@ -693,11 +689,9 @@ namespace Dallefen
 
                         try
                         {
-                            DateTime dt = System.Convert.ToDateTime(Datum);
-                            DateTimeKind d = dt.Kind;
-                            d.ToString();
+                            System.Convert.ToDateTime(Datum);
                         }
-                        catch (System.Exception ex)
+                        catch
                         {
                         }
                     }
@@ -743,12 +737,12 @@ namespace Dallefen
                         {
                             MifareCardRW.SwapBytes4(ref bBlocksData, 0);
                             temp = BitConverter.ToInt32(bBlocksData, 0);
-                            ZStand1 = (Single)temp;
+                            ZStand1 = temp;
                             ZStand1 /= 100;
 
                             MifareCardRW.SwapBytes4(ref bBlocksData, 4);
                             temp = BitConverter.ToInt32(bBlocksData, 4);
-                            ZStand2 = (Single)temp;
+                            ZStand2 = temp;
                             ZStand2 /= 100;
 
                             MifareCardRW.SwapBytes2(ref bBlocksData, 8);
@@ -845,11 +839,9 @@ namespace Dallefen
 
                         try
                         {
-                            DateTime dt = System.Convert.ToDateTime(Datum);
-                            DateTimeKind d = dt.Kind;
-                            d.ToString();
+                            System.Convert.ToDateTime(Datum);
                         }
-                        catch (System.Exception ex)
+                        catch
                         {
                         }
                     }
@@ -896,12 +888,12 @@ namespace Dallefen
                         {
                             MifareCardRW.SwapBytes4(ref bBlocksData, 0);
                             temp = BitConverter.ToInt32(bBlocksData, 0);
-                            ZStand1 = (Single)temp;
+                            ZStand1 = temp;
                             ZStand1 /= 100;
 
                             MifareCardRW.SwapBytes4(ref bBlocksData, 4);
                             temp = BitConverter.ToInt32(bBlocksData, 4);
-                            ZStand2 = (Single)temp;
+                            ZStand2 = temp;
                             ZStand2 /= 100;
 
                             MifareCardRW.SwapBytes2(ref bBlocksData, 8);
@@ -1428,7 +1420,7 @@ namespace Dallefen
                     MifareCardRW.SwapBytes4(ref bBlocksData, index);
                     UInt32 Stand = BitConverter.ToUInt32(bBlocksData, index);
                     // The reading is stored in hundredths. Example: raw 123456 gives 1234.56.
-                    ZStand[j-1] = (Single)Stand;
+                    ZStand[j-1] = Stand;
                     ZStand[j-1] /= 100;
                     index += 4;
                     MifareCardRW.SwapBytes2(ref bBlocksData, index);
@@ -1518,7 +1510,7 @@ namespace Dallefen
                     index += 2;
                     MifareCardRW.SwapBytes4(ref bBlocksData, index);
                     UInt32 Stand = BitConverter.ToUInt32(bBlocksData, index);
-                    ZStand[j - 1] = (Single)Stand;
+                    ZStand[j - 1] = Stand;
                     ZStand[j - 1] /= 100;
                     index += 4;
                     MifareCardRW.SwapBytes2(ref bBlocksData, index);
