@@ -34,13 +34,13 @@ namespace Dallefen
         /// </summary>
         private int DataRead(byte Block, ref byte[] szBlockRWData)
         {
-            int result = 0;
+            int i = 0;
 
             StartBlock = Block;
             EndBlock = Block;
             if (CardCommunication5422(1, READ_MIFARE_CARD) > 0) return 1;
 
-            result = 0;
+            i = 0;
 
             // Fewer than 32 hex characters cannot fill a 16-byte block, so the read is reported as
             // failed (1) rather than leaving part of the buffer stale.
@@ -49,10 +49,10 @@ namespace Dallefen
             // Parses two hex characters per byte from the start of ReadData. For example,
             // "0A1F..." gives 0x0A, 0x1F, and so on. The caller's array must hold at least 16
             // bytes.
-            for (int Length = 0; Length < 16; Length++)
+            for (int j = 0; j < 16; j++)
             {
-                szBlockRWData[Length] = Convert.ToByte(ReadData.Substring(result, 2), 16);
-                result += 2;
+                szBlockRWData[j] = Convert.ToByte(ReadData.Substring(i, 2), 16);
+                i += 2;
             }
 
             return 0;
@@ -256,9 +256,9 @@ namespace Dallefen
 
                 // The buffer is cleared first so that a short site number leaves zero padding
                 // instead of bytes from block 4.
-                for (int Length = 0; Length < 16; Length++)
+                for (int i = 0; i < 16; i++)
                 {
-                    szBlockRWData[Length] = 0x00;
+                    szBlockRWData[i] = 0x00;
                 }
 
                 // Non-ASCII characters become '?' in the conversion. A site number longer than 16
@@ -449,9 +449,9 @@ namespace Dallefen
 
                             // Cleared before authentication so the site number is zero-padded to
                             // 16 bytes.
-                            for (int Length = 0; Length < 16; Length++)
+                            for (int i = 0; i < 16; i++)
                             {
-                                szBlockRWData[Length] = 0x00;
+                                szBlockRWData[i] = 0x00;
                             }
                             if (!MifareCardRW.MifareAuthenticate(Block))
                             {
@@ -695,9 +695,9 @@ namespace Dallefen
 
                 // Cleared so the vessel ID is zero-padded. Otherwise the bytes from block 9 would
                 // be left behind.
-                for (int Length = 0; Length < 16; Length++)
+                for (int i = 0; i < 16; i++)
                 {
-                    szBlockRWData[Length] = 0x00;
+                    szBlockRWData[i] = 0x00;
                 }
 
                 // Non-ASCII characters become '?'. An ID longer than 16 characters makes CopyTo
@@ -973,9 +973,9 @@ namespace Dallefen
                             }
                             progressBarKarten.PerformStep();
                             // Clears the leftovers from block 9 before the vessel ID is copied in.
-                            for (int Length = 0; Length < 16; Length++)
+                            for (int i = 0; i < 16; i++)
                             {
-                                szBlockRWData[Length] = 0x00;
+                                szBlockRWData[i] = 0x00;
                             }
 
                             byte[] NameBytes = uniEncoding.GetBytes(SchiffsKennzeichen);
@@ -1040,9 +1040,9 @@ namespace Dallefen
 
                 // Zeroes the whole buffer before the loop, so every history block is written with
                 // 16 zero bytes.
-                for (int Length = 0; Length < 16; Length++)
+                for (int i = 0; i < 16; i++)
                 {
-                    szBlockRWData[Length] = 0x00;
+                    szBlockRWData[i] = 0x00;
                 }
 
                 for (Block = 22; Block <= 58; Block++)
@@ -1116,9 +1116,9 @@ namespace Dallefen
                             progressBarKarten.PerformStep();
                         }
                     }
-                    for (int Length = 0; Length < 16; Length++)
+                    for (int i = 0; i < 16; i++)
                     {
-                        szBlockRWData[Length] = 0x00;
+                        szBlockRWData[i] = 0x00;
                     }
 
                     for (Block = 22; Block <= 58; Block++)
@@ -1176,7 +1176,7 @@ namespace Dallefen
                 WriteData = "";
                 // 61 blocks of 32 hex characters each (1952 characters in total) cover StartBlock
                 // 1 through EndBlock 61 in a single write.
-                for (int Length = 0; Length < 61; Length++)
+                for (int i = 0; i < 61; i++)
                 {
                     WriteData += "00000000000000000000000000000000";
                 }
@@ -1206,9 +1206,9 @@ namespace Dallefen
                 {
                     progressBarKarten.PerformStep();
 
-                    for (int Length = 0; Length < 16; Length++)
+                    for (int i = 0; i < 16; i++)
                     {
-                        szBlockRWData[Length] = 0x00;
+                        szBlockRWData[i] = 0x00;
                     }
 
                     for (Block = 1; Block <= 61; Block++)
@@ -1254,9 +1254,6 @@ namespace Dallefen
         /// </summary>
         public bool KarteStornieren(ref string[] strArrayStorno)
         {
-            Encoding Asciiencoding = Encoding.ASCII;
-            Encoding uniEncoding = Encoding.Unicode;
-
             if (CardReaderTyp54)
             {
                 //Omnikey Card-Reader
@@ -1420,9 +1417,6 @@ namespace Dallefen
         {
             byte[] szBlockRWData = new byte[16];
             byte Block;
-
-            Encoding Asciiencoding = Encoding.ASCII;
-            Encoding uniEncoding = Encoding.Unicode;
 
             if (CardReaderTyp54)
             {
