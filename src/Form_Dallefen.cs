@@ -2289,7 +2289,7 @@ namespace Dallefen
         #endregion
 
         #region Serialize
-        public void SerializeConnect(String ExcelFile, String Reserve, String DBType, String AccessServer,
+        public void SerializeConnect(String DokFolder, String Reserve, String DBType, String AccessServer,
                                      String AccessDatenbank, String SqlServer, String SqlDatenbank,
                                      String SQLConnectionTyp, String SQLUser, String SystemDB, String UseSysDB, String ComPort,
                                      String Fir_File)
@@ -2298,7 +2298,7 @@ namespace Dallefen
             Array arrVal;
             arrVal = Array.CreateInstance(typeof(String), 13);
             arrVal.Initialize();
-            arrVal.SetValue(ExcelFile, 0);
+            arrVal.SetValue(DokFolder, 0);
             arrVal.SetValue(Reserve, 1);
             arrVal.SetValue(DBType, 2);
             arrVal.SetValue(AccessServer, 3);
@@ -2339,7 +2339,7 @@ namespace Dallefen
                 fs.Close();
             }
         }
-        public void DeserializeConnect(ref String ExcelFile, ref String Reserve, ref String DBType, ref String AccessServer,
+        public void DeserializeConnect(ref String DokFolder, ref String Reserve, ref String DBType, ref String AccessServer,
                                        ref String AccessDatenbank, ref String SqlServer, ref String SqlDatenbank,
                                        ref String SqlConnectionTyp, ref String SqlUser, ref String SystemDB, ref String UseSysDB, ref String ComPort, ref String Fir_File)
         {
@@ -2351,7 +2351,7 @@ namespace Dallefen
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new OptionDataBinder();
                 arrVal = (Array)formatter.Deserialize(fs);
-                ExcelFile = Convert.ToString(arrVal.GetValue(0));
+                DokFolder = Convert.ToString(arrVal.GetValue(0));
                 Reserve = Convert.ToString(arrVal.GetValue(1));
                 DBType = Convert.ToString(arrVal.GetValue(2));
                 AccessServer = Convert.ToString(arrVal.GetValue(3));
@@ -2376,7 +2376,7 @@ namespace Dallefen
             catch (SerializationException e)
             {
                 Console.WriteLine("Fehler bei Daten einlesen:\n" + e.Message);
-                ExcelFile = "";
+                DokFolder = "";
                 Reserve = "0";
                 DBType = "";
                 AccessServer = "";
