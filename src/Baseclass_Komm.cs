@@ -44,7 +44,7 @@ public class Baseclass_Komm {
 	public String ComPort ;			// Port für serielle Schnittstelle
 	public static SerialPort serialport = new System.IO.Ports.SerialPort() ;
 	/// <summary>
-	/// Not used by the methods shown here.
+	/// Not used.
 	/// </summary>
 	private ArrayList lines = new ArrayList() ;
 

@@ -510,7 +510,7 @@ namespace Dallefen
         }
         #endregion
 
-        #region Menu Extrass
+        #region Menu Extras
         private void einstellungenToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if ((UserRights & USER_RIGHT_OPTIONS) == 0x00000000)
