@@ -40,6 +40,8 @@ namespace Dallefen.Tests
                 Form_ReadOnly ReadOnlyDlg = new Form_ReadOnly();
                 ReadOnlyDlg.CardReaderTyp54 = false;
                 ReadOnlyDlg.ShowDialog();
+                // Mono's Application.Exit leaves a quit message queued; taken here, it cannot end the next test's first dialog.
+                Application.DoEvents();
                 Assert.Equal("Kundenkarte|25,00|5,00|Neu|", customer);
                 Assert.Equal("||||", removed);
                 Assert.Equal("Servicekarte|||Neu|A-1", service);
