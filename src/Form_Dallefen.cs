@@ -2082,23 +2082,23 @@ namespace Dallefen
                 {
                     try
                     {
-                        OleDbCommand commandAnlage = new OleDbCommand("Select Pwd, Role FROM PM_Benutzer WHERE UserName LIKE @UserName", con);
-                        commandAnlage.Parameters.AddWithValue("@UserName", strBenutzerName ?? "");
-                        OleDbDataReader readerAnlage = commandAnlage.ExecuteReader();
-                        readerAnlage.Read();
-                        if (!readerAnlage.HasRows)
+                        OleDbCommand commandBenutzer = new OleDbCommand("Select Pwd, Role FROM PM_Benutzer WHERE UserName LIKE @UserName", con);
+                        commandBenutzer.Parameters.AddWithValue("@UserName", strBenutzerName ?? "");
+                        OleDbDataReader readerBenutzer = commandBenutzer.ExecuteReader();
+                        readerBenutzer.Read();
+                        if (!readerBenutzer.HasRows)
                         {
-                            readerAnlage.Close();
+                            readerBenutzer.Close();
                             MessageBox.Show("Benutzer '" + strBenutzerName + "' ist nicht in der Datenbank!", "LogIn", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             this.Close();
                             return false;
                         }
-                        if (readerAnlage[0].ToString() == passwd)
+                        if (readerBenutzer[0].ToString() == passwd)
                         {
                             passwdisok=true;
                         }
-                        strRoleName = readerAnlage[1].ToString();
-                        readerAnlage.Close();
+                        strRoleName = readerBenutzer[1].ToString();
+                        readerBenutzer.Close();
                     }
                     catch
                     {
@@ -2111,17 +2111,17 @@ namespace Dallefen
                 {
                     try
                     {
-                        SqlCommand commandAnlageSQL =
+                        SqlCommand commandBenutzerSQL =
                             new SqlCommand("SELECT Pwd, Role FROM PM_Benutzer WHERE Username LIKE @UserName", sqlcon);
-                        commandAnlageSQL.Parameters.AddWithValue("@UserName", strBenutzerName ?? "");
-                        SqlDataReader readerAnlageSQL = commandAnlageSQL.ExecuteReader();
-                        readerAnlageSQL.Read();
-                        if (readerAnlageSQL[0].ToString() == passwd)
+                        commandBenutzerSQL.Parameters.AddWithValue("@UserName", strBenutzerName ?? "");
+                        SqlDataReader readerBenutzerSQL = commandBenutzerSQL.ExecuteReader();
+                        readerBenutzerSQL.Read();
+                        if (readerBenutzerSQL[0].ToString() == passwd)
                         {
                             passwdisok = true;
                         }
-                        strRoleName = readerAnlageSQL[1].ToString();
-                        readerAnlageSQL.Close();
+                        strRoleName = readerBenutzerSQL[1].ToString();
+                        readerBenutzerSQL.Close();
                     }
                     catch
                     {
@@ -2136,22 +2136,22 @@ namespace Dallefen
                     {
                         try
                         {
-                            OleDbCommand commandAnlage = new OleDbCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName = @RoleName", con);
-                            commandAnlage.Parameters.AddWithValue("@RoleName", strRoleName);
-                            OleDbDataReader readerAnlage = commandAnlage.ExecuteReader();
-                            readerAnlage.Read();
-                            if (!readerAnlage.HasRows)
+                            OleDbCommand commandRolle = new OleDbCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName = @RoleName", con);
+                            commandRolle.Parameters.AddWithValue("@RoleName", strRoleName);
+                            OleDbDataReader readerRolle = commandRolle.ExecuteReader();
+                            readerRolle.Read();
+                            if (!readerRolle.HasRows)
                             {
-                                readerAnlage.Close();
+                                readerRolle.Close();
                                 MessageBox.Show("Für diesen Benutzer '" + strBenutzerName + "' sind keine Benutzerrechte definiert!", "LogIn", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 this.Close();
                                 return false;
                             }
                             else
                             {
-                                UserRights = System.Convert.ToUInt32(readerAnlage[0].ToString());
+                                UserRights = System.Convert.ToUInt32(readerRolle[0].ToString());
                             }
-                            readerAnlage.Close();
+                            readerRolle.Close();
                         }
                         catch
                         {
@@ -2164,23 +2164,23 @@ namespace Dallefen
                     {
                         try
                         {
-                            SqlCommand commandAnlageSQL =
+                            SqlCommand commandRolleSQL =
                                 new SqlCommand("Select USER_RIGHTS FROM PM_Rolle WHERE RoleName = @RoleName", sqlcon);
-                            commandAnlageSQL.Parameters.AddWithValue("@RoleName", strRoleName);
-                            SqlDataReader readerAnlageSQL = commandAnlageSQL.ExecuteReader();
-                            readerAnlageSQL.Read();
-                            if (!readerAnlageSQL.HasRows)
+                            commandRolleSQL.Parameters.AddWithValue("@RoleName", strRoleName);
+                            SqlDataReader readerRolleSQL = commandRolleSQL.ExecuteReader();
+                            readerRolleSQL.Read();
+                            if (!readerRolleSQL.HasRows)
                             {
-                                readerAnlageSQL.Close();
+                                readerRolleSQL.Close();
                                 MessageBox.Show("Für diesen Benutzer '" + strBenutzerName + "' sind keine Benutzerrechte definiert!", "LogIn", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 this.Close();
                                 return false;
                             }
                             else
                             {
-                                UserRights = System.Convert.ToUInt32(readerAnlageSQL[0].ToString());
+                                UserRights = System.Convert.ToUInt32(readerRolleSQL[0].ToString());
                             }
-                            readerAnlageSQL.Close();
+                            readerRolleSQL.Close();
                         }
                         catch
                         {
